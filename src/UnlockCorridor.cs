@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UnlockCorridor : MonoBehaviour {
+
+    public GameObject blocker;
+
+    public void ShowTable()
+    {
+        
+    }
+}
