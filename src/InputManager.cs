@@ -62,6 +62,11 @@ public class InputManager : MonoBehaviour
         return focused.Count > 0;
     }
 
+    public bool IsFocused (InputBase _focus)
+    {
+        return focused.Contains (_focus);
+    }
+
     public void SetFocus (InputBase _focus)
     {
         focused.Add (_focus);

@@ -283,13 +283,11 @@ public class LaboratoryController : MonoBehaviour
         else
             numberMiniGameSelection = (int)BufferManager.GetVar(BufferManager.Vars.NumberMiniGameSelected);
 
-        // -1 means no mini-game has just ended. A missing key is treated the same way, because it
-        // is seeded with -1, while numMiniGameEnded itself stays 0 from its default. So on the
-        // very first load the results branch for 0 runs.
+        // -1 means no mini-game has just ended. A missing key is seeded with -1 and read back, so
+        // the first load (a mini-game chosen in the menu) plays the hand-off of the selection.
         if (BufferManager.GetVar(BufferManager.Vars.NumberEndminiGame) == null)
             BufferManager.SetVar(BufferManager.Vars.NumberEndminiGame, -1);
-        else
-            numMiniGameEnded = (int)BufferManager.GetVar(BufferManager.Vars.NumberEndminiGame);
+        numMiniGameEnded = (int)BufferManager.GetVar(BufferManager.Vars.NumberEndminiGame);
 
         if (numMiniGameEnded == -1)
         {
@@ -317,9 +315,9 @@ public class LaboratoryController : MonoBehaviour
             ContinueFourtMiniGame();
         }
 
-        // This cast throws if numberNextMinigame was never stored. The key must be seeded before
-        // this scene first loads.
-        numberCurrentGame = (int)BufferManager.GetVar(BufferManager.Vars.numberNextMinigame);
+        // When numberNextMinigame was never stored (a game chosen in the menu), the selection
+        // stands in for it, so the next game follows the chosen one.
+        numberCurrentGame = (int)(BufferManager.GetVar(BufferManager.Vars.numberNextMinigame) ?? numberMiniGameSelection);
 
         numberCurrentGame++;
 

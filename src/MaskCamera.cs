@@ -94,9 +94,31 @@ public class MaskCamera : InputBase
 		cur_time = 0;
 	}
 
+	/// <summary>
+	/// Called each frame: fades the dust out while the image shows, otherwise puts the next hole
+	/// under the touch, in mask pixels.
+	/// </summary>
 	public void Process ()
 	{
-		
+		if (image_showing)
+		{
+			cur_time += Time.deltaTime;
+			dust.GetComponent<Renderer> ().material.SetFloat ("_Alpha", Mathf.Clamp01 (1 - cur_time / showing_time));
+			if (cur_time >= showing_time)
+			{
+				image_showing = false;
+				image_shown = true;
+			}
+		}
+		else if (Input.touchCount > 0)
+		{
+			Vector2 p = InputManager.Instance.GetTouchPosition ();
+			newHolePosition = new Vector2 ((p.x - screen_rect.x) / screen_rect.width * width, (p.y - screen_rect.y) / screen_rect.height * height);
+		}
+		else
+		{
+			newHolePosition = null;
+		}
 	}
 
 	/// <summary>

@@ -6,7 +6,7 @@ using FenveFen;
 using UnityEngine.UI;
 using Spine.Unity;
 
-public class MicrobeAtakPlayground : MonoBehaviour
+public partial class MicrobeAtakPlayground : MonoBehaviour
 {
     public static MicrobeAtakPlayground Instance;
     public List<Transform> lines;

@@ -103,12 +103,12 @@ public partial class OpenMicroscopePlayground : MonoBehaviour
 
 			bedraggled = true;
 
-			badMicrobe.Spot.DOScale(new Vector3(2, 2, 2), 0.1f).OnComplete(() => 
+			tmpTween = badMicrobe.Spot.DOScale(new Vector3(2, 2, 2), 0.1f).OnComplete(() => 
 			{
 				badMicrobe.GetPalsma.transform.DOScale(0.3f, 1.0f).OnComplete(() => 
 				{
 					countMixtureInPipette -= 0.33f;
-					Spatter();
+					NextPass();
 					badMicrobe.GetSpriteSpot.color =  colorMixture;
 
 					badMicrobe.Spot.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.3f).OnComplete(() =>

@@ -1,0 +1,13 @@
+namespace FenveFen
+{
+    public enum AnalyticsEvents
+    {
+        LogScreen,
+        Custom,
+        StartApplication,
+        CloseApplication,
+        OpenPub,
+        OpenPromo,
+        LevelComplete,
+    }
+}

@@ -1,0 +1,5 @@
+// The namespace that LaboratoryController, LaserAttak and TableWithMicroscope import; it holds no
+// types that they use.
+namespace FenveFen.UI
+{
+}
