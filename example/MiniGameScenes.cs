@@ -5,7 +5,8 @@ using UnityEngine.UI;
 using static Common;
 
 // The scenes of the lab's mini-games and the dust-wiping pair: only the objects, values and placeholder art
-// that their scripts use, as the inspector would have set them. Every rule stays in src/.
+// that their scripts use, as the inspector would have set them. Every rule stays in src/. SceneBasics comes
+// first, so that the TutorialController has read the ended tutorials before the controllers ask it for hints.
 public static class MiniGameScenes
 {
     public static void Register()
@@ -51,6 +52,7 @@ public static class MiniGameScenes
     static void OpenMicroscope()
     {
         MainCamera(new Vector3(0, 0, -10));
+        SceneBasics();
         Transform canvas = Ui("Canvas").transform;
         SpriteObj("Slide", new Vector3(0, 0, 2), 6, 6);
         OpenMicroscopePlayground play = Obj("OpenMicroscope", Vector3.zero).AddComponent<OpenMicroscopePlayground>();
@@ -84,7 +86,6 @@ public static class MiniGameScenes
         pipette.spriteDrib = pipette.drib.GetComponent<SpriteRenderer>();
         pipette.colorOBJ = UiImage("PipetteColor", canvas);
         play.pipette = pipette;
-        SceneBasics();
     }
 
     // Mini-game 1: each organ in turn is marked; tapping it zooms in and the tray's patch that fits its hole
@@ -92,6 +93,7 @@ public static class MiniGameScenes
     static void OperatingRoom()
     {
         MainCamera(new Vector3(0, 0, -10));
+        SceneBasics();
         OperatingRoomPlayground play = Obj("OperatingRoom", Vector3.zero).AddComponent<OperatingRoomPlayground>();
         SpriteObj("Patient", new Vector3(0, 0, 2), 14, 8);
         string[] names = { "Heart", "Lungs", "Stomach" };
@@ -127,13 +129,13 @@ public static class MiniGameScenes
         Button back = UiButton("Back", null, play.tray.transform);
         back.onClick.AddListener(back.gameObject.AddComponent<ButtonPanelBack>().TrayCancel);
         back.gameObject.AddComponent<ButtonClickSound>();
-        SceneBasics();
     }
 
     // Mini-game 2: germs fly from the edges at one organ; a tap shoots the laser and kills the germ under it.
     static void ScannerAndLaser()
     {
         MainCamera(new Vector3(0, 0, -10));
+        SceneBasics();
         LaserAttak game = Obj("LaserAttak", Vector3.zero).AddComponent<LaserAttak>();
         SpriteObj("Scanner", new Vector3(0, 0, 2), 14, 9);
 
@@ -184,7 +186,6 @@ public static class MiniGameScenes
         animator.AddEvent("return", 1, 2.5f, "CaptureSelectOrgan");
         animator.AddEvent("return", 2, 1f, "ResetOrgan");
         game.crane = crane;
-        SceneBasics();
     }
 
     static MainMicrobe BigMicrobe(Vector3 pos)
@@ -200,6 +201,7 @@ public static class MiniGameScenes
     static void Protection()
     {
         MainCamera(new Vector3(0, 0, -10));
+        SceneBasics();
         MicroscopeMicrobiologist game = Obj("Microbiologist", Vector3.zero).AddComponent<MicroscopeMicrobiologist>();
         SpriteObj("Field", new Vector3(0, 0, 2), 17, 9);
         Walls(Vector3.zero, 17, 9);
@@ -222,7 +224,6 @@ public static class MiniGameScenes
         game.treatPoints = new Transform[4];
         for (int i = 0; i < 4; i++)
             game.treatPoints[i] = Point("TreatPoint" + i, new Vector3(i % 2 == 0 ? -4 : 4, i < 2 ? 2.5f : -2.5f, -1));
-        SceneBasics();
     }
 
     // Mini-game 3, second part: microbes run right to left along four lanes; the big one follows the touch's
@@ -230,14 +231,15 @@ public static class MiniGameScenes
     static void Attack()
     {
         MainCamera(new Vector3(0, 0, -10));
+        SceneBasics();
         MicrobeAtakPlayground game = Obj("MicrobeAttack", Vector3.zero).AddComponent<MicrobeAtakPlayground>();
         SpriteObj("Field", new Vector3(0, 0, 2), 17, 9);
         float[] lanes = { 2.8f, 1, -0.8f, -2.5f };
         game.lines = new List<Transform>();
         foreach (float y in lanes)
-            game.lines.Add(Point("Line" + game.lines.Count, new Vector3(10, y, 0)));
-        game.speed = 8;
-        game.mainMicrobe = BigMicrobe(new Vector3(-5, lanes[1], 0));
+            game.lines.Add(Point("Line" + game.lines.Count, new Vector3(9.5f, y, 0)));
+        game.speed = 5;
+        game.mainMicrobe = BigMicrobe(new Vector3(-4, lanes[1], 0));
 
         GameObject microbe = PrefabSprite("LaneMicrobe", 0.8f, 0.8f, false);
         MicrobeForMiniGame4 runner = microbe.AddComponent<MicrobeForMiniGame4>();
@@ -251,7 +253,6 @@ public static class MiniGameScenes
         game.microbeOfFoto = Child("WantedBody", game.pointFoto);
         game.eyeOfFoto = Child("WantedEyes", game.pointFoto);
         game.indicator = UiImage("Indicator", Ui("Canvas").transform);
-        SceneBasics();
     }
 
     // The dust-wiping pair: the mask camera draws the eraser's holes into its render texture, and the
@@ -259,6 +260,7 @@ public static class MiniGameScenes
     static void Cleaning()
     {
         MainCamera(new Vector3(0, 0, -10));
+        SceneBasics();
         Obj("InputManager", Vector3.zero).AddComponent<InputManager>();
         Obj("Cleaning", Vector3.zero).AddComponent<Cleaning>();
         SpriteObj("Picture", new Vector3(0, 0, 1), 17.8f, 10);
@@ -272,6 +274,5 @@ public static class MiniGameScenes
         mask.dust = SpriteObj("Dust", Vector3.zero, 5, 3);
         mask.eraser_material = new Material();
         mask.eraser_material.mainTexture = new Texture2D(16, 16);
-        SceneBasics();
     }
 }

@@ -26,6 +26,7 @@ public static class Player
     public static void Start(string scene)
     {
         Host.Reset();
+        DG.Tweening.DOTween.KillAll();
         SceneBuilders.Register();
         MiniGameScenes.Register();
         Host.Build(SceneBuilders.Persistent);
@@ -151,6 +152,7 @@ public static class Player
 
     static void Look()
     {
+        Host.Emit("look", "time scale " + N(Time.timeScale) + (AudioListener.pause ? " audio paused" : " audio on"));
         foreach (GameObject go in Live())
         {
             Vector3 p = go.transform.position;

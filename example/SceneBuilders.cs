@@ -146,6 +146,7 @@ public static class SceneBuilders
 
     static void Corridor()
     {
+        SceneBasics();
         MainCamera(new Vector3(0, 0, -10));
         CorridorPlayground corridor = Obj("Corridor", Vector3.zero).AddComponent<CorridorPlayground>();
         corridor.track = Obj("Track", Vector3.zero).transform;
@@ -185,7 +186,6 @@ public static class SceneBuilders
         elevator.indecator = SpriteObj("CallIndicator", new Vector3(167, 3, 0), 0.3f, 0.3f, elevator.transform);
         corridor.elevator = elevator;
         corridor.elevatorTR = elevator.transform;
-        SceneBasics();
     }
 
     static void Elevator()
@@ -210,12 +210,12 @@ public static class SceneBuilders
 
     static void TableMicroscope()
     {
+        SceneBasics();
         MainCamera(new Vector3(0, 0, -10));
         TableWithMicroscope table = Obj("TableWithMicroscope", Vector3.zero).AddComponent<TableWithMicroscope>();
         table.tableAnimation = Skeleton("Table", Vector3.zero);
         foreach (string a in new[] { "IdleFeces", "IdleBlood", "IdleUrine" })
             SkeletonAnimation.Lengths[a] = 7;
-        SceneBasics();
     }
 
     static FotoBadMicrobe Foto(string name, Vector3 pos)
@@ -239,6 +239,7 @@ public static class SceneBuilders
 
     static void Microscope()
     {
+        SceneBasics();
         Camera cam = MainCamera(new Vector3(0, 0, -10));
         cam.gameObject.AddComponent<Microscope>();
         MicroscopePlayground play = Obj("MicroscopePlayground", Vector3.zero).AddComponent<MicroscopePlayground>();
@@ -259,7 +260,6 @@ public static class SceneBuilders
         SpriteObj("WallBottom", new Vector3(0, -6.5f, 0), 22, 1, null, true);
         SpriteObj("WallLeft", new Vector3(-10.5f, 0, 0), 1, 14, null, true);
         SpriteObj("WallRight", new Vector3(10.5f, 0, 0), 1, 14, null, true);
-        SceneBasics();
     }
 
     static Image Fill(string name, Transform parent, float fill)
@@ -271,6 +271,7 @@ public static class SceneBuilders
 
     static void TestTubes()
     {
+        SceneBasics();
         MainCamera(new Vector3(0, 0, -10));
         LaboratoryTableController table = Obj("LabTable", Vector3.zero).AddComponent<LaboratoryTableController>();
         table.levels = new LaboratoryTableController.RecLevel[Recipes.Length];
@@ -301,7 +302,6 @@ public static class SceneBuilders
         table.bloopers.particleBloopers1 = Bloop("Bloop1", table.bloopers.transform);
         table.bloopers.particleBloopers2 = Bloop("Bloop2", table.bloopers.transform);
         table.degreeMix = Fill("DegreeMix", Ui("Canvas").transform, 0);
-        SceneBasics();
     }
 
     static Bloopers.SetParticle Bloop(string name, Transform parent)

@@ -319,7 +319,9 @@ public class LaboratoryController : MonoBehaviour
         // stands in for it, so the next game follows the chosen one.
         numberCurrentGame = (int)(BufferManager.GetVar(BufferManager.Vars.numberNextMinigame) ?? numberMiniGameSelection);
 
-        numberCurrentGame++;
+        // Only a hand-off moves on to the next game; the results visit after it does not.
+        if (numMiniGameEnded == -1)
+            numberCurrentGame++;
 
         // Wraps 0 to 3: for example, 3 becomes 4, which becomes 0.
         if (numberCurrentGame >= 4)

@@ -31,7 +31,9 @@ public class PanelPause : MonoBehaviour
 
     void OnBlockerClick()
     {
-        ShowPannel(true);
+        // Every panel hears every blocker; only a shown one closes.
+        if (!pannel_shown)
+            ShowPannel(true);
     }
 
     public void OnDestroy()

@@ -60,8 +60,9 @@ public class JobTests
     [Fact]
     public void Job03_Corridor()
     {
-        string o = Play("Corridor", "seed 1", "wait 4", "swipe up", "wait 30", "look", "wait 70");
-        float fill = float.Parse(Lines(o, "look PassedFill")[0].Split(" fill ")[1].Split(' ')[0], CultureInfo.InvariantCulture);
+        string o = Play("Corridor", "seed 1", "wait 4", "look", "swipe up", "wait 30", "look", "wait 70");
+        Assert.Equal("[4.0] look time scale 0 audio on", Lines(o, "look time scale")[0]);
+        float fill = float.Parse(Lines(o, "look PassedFill").Last().Split(" fill ")[1].Split(' ')[0], CultureInfo.InvariantCulture);
         Assert.InRange(fill, 0.2f, 0.9f);
         Assert.True(At(o, "anim Hippo 0 Collision") > 4);
         Assert.True(At(o, "anim Elevator 0 ElevatorOpening") < At(o, "scene Elevator"));
@@ -152,6 +153,7 @@ public class JobTests
     {
         string o = Play("Elevator", "wait 1", "click Pause", "wait 1", "look", "wait 10");
         HasNo(o, "scene nineTh_floor");
+        Has(o, "look time scale 0 audio paused");
         Has(o, "look Blocker");
         o = Play("Elevator", "wait 1", "click Pause", "wait 10", "click Blocker", "wait 10");
         Assert.True(At(o, "scene nineTh_floor") > 17);
@@ -212,7 +214,16 @@ public class JobTests
     [Fact]
     public void Job31_AppPause()
     {
-        string o = Play("Elevator", "wait 1", "pause", "wait 1", "resume", "wait 9");
+        string o = Play("Elevator", "wait 1", "pause", "look", "wait 1", "resume", "look", "wait 9");
+        Has(o, "look time scale 1 audio paused");
+        Assert.True(At(o, "look time scale 1 audio on") > At(o, "look time scale 1 audio paused"));
         Has(o, "scene nineTh_floor");
+    }
+
+    [Fact]
+    public void AppPauseUnderPausePanelKeepsTimeFrozen()
+    {
+        string o = Play("Elevator", "wait 1", "click Pause", "wait 1", "pause", "resume", "wait 10", "click Blocker", "wait 10");
+        Assert.True(At(o, "scene nineTh_floor") > 18);
     }
 }

@@ -20,22 +20,17 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static bool pause;
-        public static float volume = 1;
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
-        public float volume = 1;
-        public float pitch = 1;
-        bool playing, paused;
+        bool playing;
         float elapsed;
 
-        // Playing until the clip's length has passed in unscaled time (while neither it nor the listener pauses).
-        public bool isPlaying => playing && !paused && clip != null && (loop || elapsed < clip.length);
+        // Playing until the clip's length has passed in unscaled time (not counting AudioListener.pause).
+        public bool isPlaying => playing && clip != null && (loop || elapsed < clip.length);
 
         public void Play()
         {
@@ -44,26 +39,15 @@ namespace UnityEngine
                 return;
             }
             playing = true;
-            paused = false;
             elapsed = 0;
             Host.Emit("sound", clip.name + (loop ? " loop" : ""));
         }
 
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1)
-        {
-            if (oneShot != null)
-            {
-                Host.Emit("sound", oneShot.name);
-            }
-        }
-
-        public void Stop() => playing = paused = false;
-        public void Pause() => paused = true;
-        public void UnPause() => paused = false;
+        public void Stop() => playing = false;
 
         void Update()
         {
-            if (playing && !paused && !AudioListener.pause)
+            if (playing && !AudioListener.pause)
             {
                 elapsed += Time.unscaledDeltaTime;
             }

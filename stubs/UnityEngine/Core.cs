@@ -14,8 +14,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)timeD;
         public static float unscaledTime => (float)unscaledD;
-        public static float realtimeSinceStartup => (float)unscaledD;
-        public static int frameCount { get; private set; }
 
         public static float timeScale
         {
@@ -25,7 +23,6 @@ namespace UnityEngine
 
         internal static void Advance(float frame)
         {
-            frameCount++;
             unscaledDeltaTime = frame;
             deltaTime = frame * scale;
             timeD += deltaTime;
@@ -36,7 +33,6 @@ namespace UnityEngine
         {
             timeD = unscaledD = 0;
             deltaTime = unscaledDeltaTime = 0;
-            frameCount = 0;
             scale = 1;
         }
     }
@@ -56,27 +52,15 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum KeyCode
     {
         None = 0,
         Backspace = 8,
-        Tab = 9,
         Return = 13,
         Escape = 27,
-        Space = 32,
-        A = 97,
-        D = 100,
-        S = 115,
-        W = 119,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Menu = 319
+        Space = 32
     }
 
     public static class Input
@@ -107,7 +91,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5;
         public RenderTexture targetTexture;
-        public Color backgroundColor = Color.black;
 
         // The first enabled camera on an active object tagged MainCamera.
         public static Camera main => Host.objects
@@ -116,8 +99,6 @@ namespace UnityEngine
             .FirstOrDefault(c => c.enabled && !c.destroyed);
 
         public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         // Orthographic view centred on the camera; z of the result is the camera's z plus the input's z.
         public Vector3 ScreenToWorldPoint(Vector3 p)

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static void SetFloat(string key, float value) => values[key] = value;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => values[key] = value;
         public static bool HasKey(string key) => values.ContainsKey(key);
@@ -29,8 +27,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Emit("log", message?.ToString() ?? "Null");
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Host.Emit("error", message?.ToString() ?? "Null");
 
         public static void LogException(Exception exception)
@@ -40,23 +36,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
-    }
-
     public static class Application
     {
         public static string bundleIdentifier => "com.example.hospital";
-        public static string identifier => bundleIdentifier;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
         public static void OpenURL(string url) => Host.Emit("url", url);
         public static void Quit() => Host.Emit("quit", "");
     }

@@ -12,20 +12,11 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-
-        internal void Done() => completed?.Invoke(this);
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode
-    {
-        Single,
-        Additive
-    }
-
     public struct Scene
     {
         internal Scene(string name, int index)
@@ -36,16 +27,12 @@ namespace UnityEngine.SceneManagement
 
         public string name { get; }
         public int buildIndex { get; }
-        public bool isLoaded => name != null;
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
     {
         static Scene active;
         static AsyncOperation pending;
-
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() => active;
 
@@ -83,7 +70,6 @@ namespace UnityEngine.SceneManagement
             Host.LoadScene(sceneName);
             active = new Scene(sceneName, Host.SceneIndex(sceneName));
             Host.Emit("scene", sceneName);
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
         internal static void Tick()
@@ -104,7 +90,6 @@ namespace UnityEngine.SceneManagement
                 Load(op.scene);
                 op.progress = 1;
                 op.isDone = true;
-                op.Done();
             }
         }
 

@@ -5,12 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component, IEnumerable
     {
         Vector3 lp;
@@ -75,7 +69,6 @@ namespace UnityEngine
         public Transform root => par == null ? this : par.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public Transform Find(string childName) => children.FirstOrDefault(c => c.name == childName);
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 TransformPoint(Vector3 p)
@@ -89,8 +82,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(lr) * ((par == null ? p : par.InverseTransformPoint(p)) - lp);
             return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
         }
-
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
@@ -122,24 +113,9 @@ namespace UnityEngine
             p?.children.Add(this);
         }
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self)
-            {
-                lr = lr * Quaternion.Euler(eulers);
-            }
-            else
-            {
-                rotation = Quaternion.Euler(eulers) * rotation;
-            }
-        }
-
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+        // Both in the object's own space, as Unity's defaults.
+        public void Translate(Vector3 translation) => position += rotation * translation;
+        public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
 
         internal virtual void CopyLocal(Transform from)
         {
