@@ -70,6 +70,17 @@ public static class Common
         return cam;
     }
 
+    // Four BoxCollider2D walls round a rectangle (its inner size w x h), so that bodies inside bounce off them.
+    public static void Walls(Vector3 centre, float w, float h)
+    {
+        SpriteObj("WallTop", centre + new Vector3(0, h / 2 + 0.5f, 0), w + 2, 1, null, true);
+        SpriteObj("WallBottom", centre + new Vector3(0, -h / 2 - 0.5f, 0), w + 2, 1, null, true);
+        SpriteObj("WallLeft", centre + new Vector3(-w / 2 - 0.5f, 0, 0), 1, h + 2, null, true);
+        SpriteObj("WallRight", centre + new Vector3(w / 2 + 0.5f, 0, 0), 1, h + 2, null, true);
+    }
+
+    // The pieces every playing scene has. A scene whose controller asks for hints in its Start makes them first,
+    // so that the TutorialController has read the ended tutorials by then.
     public static TutorialController SceneBasics(UnityAction skip = null)
     {
         TutorialController tutorial = Obj("Tutorial", Vector3.zero).AddComponent<TutorialController>();

@@ -5,8 +5,7 @@ using UnityEngine.UI;
 using static Common;
 
 // The scenes of the lab's mini-games and the dust-wiping pair: only the objects, values and placeholder art
-// that their scripts use, as the inspector would have set them. Every rule stays in src/. SceneBasics comes
-// first, so that the TutorialController has read the ended tutorials before the controllers ask it for hints.
+// that their scripts use, as the inspector would have set them. Every rule stays in src/.
 public static class MiniGameScenes
 {
     public static void Register()
@@ -17,15 +16,6 @@ public static class MiniGameScenes
         Host.RegisterScene("Microscope_microbiologist_protection", Protection);
         Host.RegisterScene("Microscope_microbiologist_attack", Attack);
         Host.RegisterScene("Cleaning", Cleaning);
-    }
-
-    // Four BoxCollider2D walls round a rectangle (its inner size w x h), so that bodies inside bounce off them.
-    static void Walls(Vector3 centre, float w, float h)
-    {
-        SpriteObj("WallTop", centre + new Vector3(0, h / 2 + 0.5f, 0), w + 2, 1, null, true);
-        SpriteObj("WallBottom", centre + new Vector3(0, -h / 2 - 0.5f, 0), w + 2, 1, null, true);
-        SpriteObj("WallLeft", centre + new Vector3(-w / 2 - 0.5f, 0, 0), 1, h + 2, null, true);
-        SpriteObj("WallRight", centre + new Vector3(w / 2 + 0.5f, 0, 0), 1, h + 2, null, true);
     }
 
     static SkeletonAnimation Child(string name, Transform parent)

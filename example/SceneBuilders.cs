@@ -256,10 +256,7 @@ public static class SceneBuilders
         Vector3[] good = { new Vector3(-5, 2, 0), new Vector3(-3, -3, 0), new Vector3(6, 4, 0) };
         for (int i = 0; i < good.Length; i++)
             MakeMicrobe("Microbe" + i, good[i], false);
-        SpriteObj("WallTop", new Vector3(0, 6.5f, 0), 22, 1, null, true);
-        SpriteObj("WallBottom", new Vector3(0, -6.5f, 0), 22, 1, null, true);
-        SpriteObj("WallLeft", new Vector3(-10.5f, 0, 0), 1, 14, null, true);
-        SpriteObj("WallRight", new Vector3(10.5f, 0, 0), 1, 14, null, true);
+        Walls(Vector3.zero, 20, 12);
     }
 
     static Image Fill(string name, Transform parent, float fill)

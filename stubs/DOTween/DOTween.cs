@@ -62,12 +62,6 @@ namespace DG.Tweening
             return Add(new Tweener { target = target, duration = duration, begin = begin, set = set });
         }
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            float from = 0;
-            return Make(null, duration, () => from = getter(), k => setter(from + (endValue - from) * k));
-        }
-
         public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
         {
             int from = 0;
@@ -223,11 +217,6 @@ namespace DG.Tweening
             var seq = t as Sequence;
             if (seq != null)
                 seq.KillChildren();
-        }
-
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && !t.killed;
         }
     }
 }

@@ -171,17 +171,6 @@ namespace DG.Tweening
             return Insert(lastStart, t);
         }
 
-        public Sequence AppendInterval(float interval)
-        {
-            duration += interval;
-            return this;
-        }
-
-        public Sequence AppendCallback(TweenCallback callback)
-        {
-            return Append(new Tweener { onComplete = callback });
-        }
-
         public Sequence Insert(float at, Tween t)
         {
             if (t == null)

@@ -87,11 +87,6 @@ namespace Spine
             return entry;
         }
 
-        public void ClearTracks()
-        {
-            tracks.Clear();
-        }
-
         // Advances every track; End handlers may set or add animations on any track meanwhile.
         public void Update(float delta)
         {

@@ -8,10 +8,7 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult
     {
-        Ok,
-        NotInitialized,
-        AnalyticsDisabled,
-        InvalidData
+        Ok
     }
 
     public static class Analytics

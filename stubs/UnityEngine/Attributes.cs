@@ -7,11 +7,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
 
         public RequireComponent(Type type) => m_Type0 = type;
-        public RequireComponent(Type type, Type type2) : this(type) => m_Type1 = type2;
-        public RequireComponent(Type type, Type type2, Type type3) : this(type, type2) => m_Type2 = type3;
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -62,9 +62,6 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-        // Untyped loads answer clips: sounds are the only resources the game loads.
-        public static Object Load(string path) => Load(path, typeof(AudioClip));
-
         // A clip is blank and one second long; another asset type gets a blank instance named after the path.
         public static Object Load(string path, Type type)
         {

@@ -7,13 +7,11 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeD, unscaledD;
+        internal static double timeD;
         static float scale = 1;
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledD;
 
         public static float timeScale
         {
@@ -26,12 +24,11 @@ namespace UnityEngine
             unscaledDeltaTime = frame;
             deltaTime = frame * scale;
             timeD += deltaTime;
-            unscaledD += frame;
         }
 
         internal static void Reset()
         {
-            timeD = unscaledD = 0;
+            timeD = 0;
             deltaTime = unscaledDeltaTime = 0;
             scale = 1;
         }
@@ -75,7 +72,6 @@ namespace UnityEngine
         }
 
         public static int touchCount => current.Length;
-        public static Touch[] touches => (Touch[])current.Clone();
         public static Touch GetTouch(int index) => current[index];
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
     }

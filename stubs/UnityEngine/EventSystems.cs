@@ -12,7 +12,6 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current;
     }
 
     public class BaseEventData
@@ -24,8 +23,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }

@@ -6,19 +6,9 @@ namespace UnityEngine
         public Color startColor = Color.white;
         private bool playing;
 
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
         public void Play()
         {
             playing = true;
-        }
-
-        public void Stop()
-        {
-            playing = false;
         }
     }
 }

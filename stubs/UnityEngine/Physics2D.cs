@@ -105,16 +105,6 @@ namespace UnityEngine
         public Rigidbody2D rigidbody;
         public Rigidbody2D otherRigidbody;
         public Vector2 relativeVelocity;
-
-        public GameObject gameObject
-        {
-            get { return collider.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return collider.transform; }
-        }
     }
 
     public struct RaycastHit2D
@@ -128,11 +118,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return collider != null ? collider.transform : null; }
-        }
-
-        public Rigidbody2D rigidbody
-        {
-            get { return collider != null ? collider.attachedRigidbody : null; }
         }
 
         public static implicit operator bool(RaycastHit2D hit)

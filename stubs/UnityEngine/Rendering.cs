@@ -7,19 +7,12 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public int sortingOrder;
         private Material m_Material;
 
         public Material material
         {
             get { return m_Material ?? (m_Material = new Material()); }
-            set { m_Material = value; }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return material; }
             set { m_Material = value; }
         }
 
@@ -84,18 +77,10 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
         private Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public Material()
         {
-        }
-
-        public Material(Material source)
-        {
-            mainTexture = source.mainTexture;
-            color = source.color;
-            floats = new Dictionary<string, float>(source.floats);
         }
 
         public int passCount
@@ -225,19 +210,9 @@ namespace UnityEngine
             set { if (pixels == null) h = value; }
         }
 
-        public bool Create()
-        {
-            return Pixels != null;
-        }
-
         public bool IsCreated()
         {
             return pixels != null;
-        }
-
-        public void Release()
-        {
-            pixels = null;
         }
 
         internal void Fill(float x0, float y0, float x1, float y1, Color color)
@@ -256,8 +231,6 @@ namespace UnityEngine
 
     public static class GL
     {
-        public const int LINES = 1;
-        public const int TRIANGLES = 4;
         public const int QUADS = 7;
         private static Color current = UnityEngine.Color.white;
         private static int mode = -1;

@@ -31,12 +31,6 @@ namespace UnityEngine
             set => ls = value;
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => lr.eulerAngles;
-            set => lr = Quaternion.Euler(value);
-        }
-
         public Vector3 position
         {
             get => par == null ? lp : par.TransformPoint(lp);
@@ -56,9 +50,6 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale => par == null ? ls : Vector3.Scale(par.lossyScale, ls);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Transform parent
         {
@@ -157,8 +148,6 @@ namespace UnityEngine
             get => localPosition;
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 
         internal override void CopyLocal(Transform from)
         {
