@@ -1,8 +1,6 @@
 // Stand-in for Unity's AudioClip, AudioSource, AudioListener and Resources (UnityEngine): own code. There are
 // no sound assets: Resources gives blank one-second clips named after their path; playing prints `sound NAME`.
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -58,32 +56,17 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        static readonly Dictionary<string, AudioClip> loaded = new Dictionary<string, AudioClip>();
 
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-
-        // A clip is blank and one second long; another asset type gets a blank instance named after the path.
-        public static Object Load(string path, Type type)
+        // Only clips are loaded: each is blank and one second long, named after the last part of its path.
+        public static T Load<T>(string path) where T : Object
         {
-            string key = type.FullName + ":" + path;
-            if (loaded.TryGetValue(key, out Object found) && found)
+            if (!loaded.TryGetValue(path, out AudioClip clip))
             {
-                return found;
+                clip = new AudioClip(path.Substring(path.LastIndexOf('/') + 1), 1f);
+                loaded[path] = clip;
             }
-            string assetName = path.Substring(path.LastIndexOf('/') + 1);
-            Object asset = null;
-            if (type == typeof(AudioClip) || type == typeof(Object))
-            {
-                asset = new AudioClip(assetName, 1f);
-            }
-            else if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject) && !type.IsAbstract
-                && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-            {
-                asset = (Object)Activator.CreateInstance(type, true);
-                asset.name = assetName;
-            }
-            loaded[key] = asset;
-            return asset;
+            return clip as T;
         }
     }
 }

@@ -334,8 +334,6 @@ namespace UnityEngine
 
         internal static bool HasScene(string name) => scenes.ContainsKey(name);
 
-        internal static int SceneIndex(string name) => scenes.Keys.ToList().IndexOf(name);
-
         // Unloads every root not kept with DontDestroyOnLoad (and the prefab assets that a scene builder made),
         // then runs the scene's builder inside Build.
         internal static void LoadScene(string name)

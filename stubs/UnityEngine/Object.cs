@@ -80,11 +80,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, default, default);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Clone(original, null, true, position, rotation);
+            (T)Clone(original, true, position, rotation);
 
-        static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+        static Object Clone(Object original, bool placed, Vector3 position, Quaternion rotation)
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
@@ -108,20 +108,8 @@ namespace UnityEngine
             }
             root.name = source.name + "(Clone)";
             Transform t = root.transform;
-            if (parent != null)
-            {
-                t.AttachRaw(parent);
-            }
-            if (placed)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            else if (parent == null)
-            {
-                t.position = source.transform.position;
-                t.rotation = source.transform.rotation;
-            }
+            t.position = placed ? position : source.transform.position;
+            t.rotation = placed ? rotation : source.transform.rotation;
             Host.Refresh(root);
             return map[original];
         }

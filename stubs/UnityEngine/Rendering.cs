@@ -46,7 +46,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Rect rect { get; private set; }
-        public Texture2D texture { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
 
@@ -65,7 +64,6 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100)
         {
             Sprite sprite = new Sprite();
-            sprite.texture = texture;
             sprite.rect = rect;
             sprite.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
             sprite.pixelsPerUnit = pixelsPerUnit;

@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
 
@@ -19,14 +18,12 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        internal Scene(string name, int index)
+        internal Scene(string name)
         {
             this.name = name;
-            buildIndex = index;
         }
 
         public string name { get; }
-        public int buildIndex { get; }
     }
 
     public static class SceneManager
@@ -44,7 +41,7 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        // Progress rises 0.3, 0.6, 0.9 over three frames; the next frame loads (unless activation is held).
+        // Progress rises 0.3, 0.6, 0.9 over three frames; the next frame loads.
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             if (!Known(sceneName))
@@ -68,7 +65,7 @@ namespace UnityEngine.SceneManagement
         static void Load(string sceneName)
         {
             Host.LoadScene(sceneName);
-            active = new Scene(sceneName, Host.SceneIndex(sceneName));
+            active = new Scene(sceneName);
             Host.Emit("scene", sceneName);
         }
 
@@ -84,7 +81,7 @@ namespace UnityEngine.SceneManagement
             {
                 op.progress = Math.Min(0.9f, op.frames * 0.3f);
             }
-            else if (op.allowSceneActivation)
+            else
             {
                 pending = null;
                 Load(op.scene);
