@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum ForceMode2D
     {
-        Force,
         Impulse
     }
 
@@ -16,11 +15,6 @@ namespace UnityEngine
         public virtual Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.zero); }
-        }
-
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return GetComponent<Rigidbody2D>(); }
         }
 
         public bool OverlapPoint(Vector2 point)
@@ -72,48 +66,27 @@ namespace UnityEngine
         }
     }
 
+    // A body of mass 1: an impulse adds to its velocity.
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
-        private Vector2 force;
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            if (mode == ForceMode2D.Impulse)
-            {
-                velocity += force / mass;
-            }
-            else
-            {
-                this.force += force;
-            }
-        }
-
-        internal Vector2 TakeForce()
-        {
-            Vector2 f = force;
-            force = Vector2.zero;
-            return f;
+            velocity += force;
         }
     }
 
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
-        public Rigidbody2D rigidbody;
-        public Rigidbody2D otherRigidbody;
-        public Vector2 relativeVelocity;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
         public Vector2 point;
-        public Vector2 normal;
         public float distance;
-        public float fraction;
 
         public Transform transform
         {
@@ -186,15 +159,14 @@ namespace UnityEngine
             foreach (Collider2D c in Live(layerMask))
             {
                 float t;
-                Vector2 normal;
                 Bounds b = c.bounds;
-                if (!Enter(b.min, b.max, origin, dir, 0, out t, out normal) || t > length)
+                if (!Enter(b.min, b.max, origin, dir, 0, out t, out _) || t > length)
                 {
                     continue;
                 }
                 if (best.collider == null || t < best.distance || (t == best.distance && c.transform.position.z < best.collider.transform.position.z))
                 {
-                    best = new RaycastHit2D { collider = c, point = origin + dir * t, normal = normal, distance = t, fraction = float.IsInfinity(length) ? 0 : t / length };
+                    best = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t };
                 }
             }
             return best;
@@ -254,7 +226,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                body.velocity += body.TakeForce() / body.mass * step;
                 Collider2D own = colliders.Find(c => c.gameObject == body.gameObject);
                 Vector2 delta = body.velocity * step;
                 Vector3 pos = body.transform.position;
@@ -306,10 +277,8 @@ namespace UnityEngine
                     var key = own.GetInstanceID() < c.GetInstanceID() ? (own, c) : (c, own);
                     if (now.Add(key) && !contacts.Contains(key))
                     {
-                        Rigidbody2D other = c.attachedRigidbody;
-                        Vector2 relative = body.velocity - (other != null ? other.velocity : Vector2.zero);
-                        Host.SendMessage(body.gameObject, "OnCollisionEnter2D", new Collision2D { collider = c, otherCollider = own, rigidbody = other, otherRigidbody = body, relativeVelocity = relative });
-                        Host.SendMessage(c.gameObject, "OnCollisionEnter2D", new Collision2D { collider = own, otherCollider = c, rigidbody = body, otherRigidbody = other, relativeVelocity = relative });
+                        Host.SendMessage(body.gameObject, "OnCollisionEnter2D", new Collision2D { collider = c });
+                        Host.SendMessage(c.gameObject, "OnCollisionEnter2D", new Collision2D { collider = own });
                     }
                 }
             }
