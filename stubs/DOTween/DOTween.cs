@@ -3,6 +3,7 @@
 // on Host.PostUpdate.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening.Core;
 using UnityEngine;
 
@@ -76,15 +77,7 @@ namespace DG.Tweening
         public static int Kill(object target)
         {
             int count = 0;
-            foreach (Tween t in active.ToArray())
-            {
-                if (!t.killed && ReferenceEquals(t.target, target))
-                {
-                    t.Kill();
-                    count++;
-                }
-            }
-            foreach (Tween t in pending.ToArray())
+            foreach (Tween t in active.Concat(pending).ToArray())
             {
                 if (!t.killed && ReferenceEquals(t.target, target))
                 {
@@ -97,9 +90,7 @@ namespace DG.Tweening
 
         public static void KillAll()
         {
-            foreach (Tween t in active)
-                t.Kill();
-            foreach (Tween t in pending)
+            foreach (Tween t in active.Concat(pending))
                 t.Kill();
         }
     }

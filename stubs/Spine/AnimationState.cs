@@ -1,7 +1,6 @@
 // Stand-in for Spine's AnimationState, TrackEntry and Event (namespace Spine): own code written from the
 // game's calls. No skeleton data: an animation lasts SkeletonAnimation.Lengths[name] seconds (default 1) and
-// fires the events listed in SkeletonAnimation.Events[name]; each animation that starts prints
-// `anim OBJECT TRACK NAME`.
+// has no events of its own; each animation that starts prints `anim OBJECT TRACK NAME`.
 using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
@@ -19,13 +18,6 @@ namespace Spine
     public class Event
     {
         public EventData Data;
-        public float Time;
-
-        public Event(string name, float time)
-        {
-            Data = new EventData { name = name };
-            Time = time;
-        }
     }
 
     public class TrackEntry
@@ -96,11 +88,7 @@ namespace Spine
                 TrackEntry entry = tracks[i];
                 if (entry == null)
                     continue;
-                float before = entry.Time;
                 entry.Time += delta;
-                FireEvents(i, entry, before);
-                if (tracks[i] != entry)
-                    continue;
                 TrackEntry next = entry.next;
                 if (next != null && entry.Time >= next.Delay)
                 {
@@ -130,21 +118,6 @@ namespace Spine
                 tracks.Add(null);
             tracks[track] = entry;
             Host.Emit("anim", $"{owner.gameObject.name} {track} {entry.Name}");
-        }
-
-        void FireEvents(int track, TrackEntry entry, float before)
-        {
-            (float time, string name)[] keys;
-            if (Event == null || !SkeletonAnimation.Events.TryGetValue(entry.Name, out keys))
-                return;
-            foreach (var key in keys)
-            {
-                bool crossed = entry.Loop && entry.Duration > 0
-                    ? Mathf.FloorToInt((entry.Time - key.time) / entry.Duration) > Mathf.FloorToInt((before - key.time) / entry.Duration)
-                    : before < key.time && entry.Time >= key.time;
-                if (crossed)
-                    Event?.Invoke(this, track, new Spine.Event(key.name, key.time));
-            }
         }
     }
 }

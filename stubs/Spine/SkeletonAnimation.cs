@@ -1,5 +1,5 @@
 // Stand-in for spine-unity's SkeletonAnimation and its slot SetColor extension (namespace Spine.Unity): own
-// code written from the game's calls. The host may give animation lengths and events by animation name.
+// code written from the game's calls. The host may give animation lengths by animation name.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,9 +9,6 @@ namespace Spine.Unity
     {
         // Seconds per animation name; an animation not listed lasts one second.
         public static readonly Dictionary<string, float> Lengths = new Dictionary<string, float>();
-        // Events per animation name: (time in the animation, event name).
-        public static readonly Dictionary<string, (float time, string name)[]> Events =
-            new Dictionary<string, (float time, string name)[]>();
 
         public string initialSkinName = "default";
         public AnimationState state;
