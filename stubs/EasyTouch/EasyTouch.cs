@@ -6,7 +6,6 @@ public class Gesture
 {
     public Vector2 position;
     public Vector2 deltaPosition;
-    public Vector2 startPosition;
     public EasyTouch.SwipeDirection swipe;
     public GameObject pickedObject;
 
@@ -55,7 +54,6 @@ public static class EasyTouch
         {
             position = touch.position,
             deltaPosition = touch.deltaPosition,
-            startPosition = start,
             swipe = Direction(moved),
             pickedObject = Pick(touch.position)
         };
