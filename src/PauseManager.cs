@@ -1,19 +1,18 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Pauses the audio, and time too when asked. Each Pause keeps the time scale to come back to and
-/// its Resume brings it back, so a pause inside another (the app going to the background under an
-/// open pause panel) leaves the outer one in force. PanelPause freezes time itself and counts on
-/// Resume to restore it.
+/// Pauses the audio, and time too when asked. Pauses are counted, so a pause inside another (the app
+/// going to the background under an open pause panel) leaves the outer one in force; when the last
+/// one ends, time and sound run again, whatever the time scale was when it began. PanelPause freezes
+/// time itself and counts on Resume to let it run again.
 /// </summary>
 public static class PauseManager
 {
-    static readonly Stack<float> time_scales = new Stack<float>();
+    static int pauses;
 
     public static void Pause(bool freezeTime)
     {
-        time_scales.Push(Time.timeScale);
+        pauses++;
         AudioListener.pause = true;
         if (freezeTime)
             Time.timeScale = 0;
@@ -22,9 +21,9 @@ public static class PauseManager
     // A Resume with no Pause left changes nothing.
     public static void Resume(bool param)
     {
-        if (time_scales.Count == 0)
+        if (pauses == 0 || --pauses > 0)
             return;
-        Time.timeScale = time_scales.Pop();
-        AudioListener.pause = time_scales.Count > 0;
+        Time.timeScale = 1;
+        AudioListener.pause = false;
     }
 }

@@ -155,8 +155,10 @@ public class JobTests
         HasNo(o, "scene nineTh_floor");
         Has(o, "look time scale 0 audio paused");
         Has(o, "look Blocker");
-        o = Play("Elevator", "wait 1", "click Pause", "wait 10", "click Blocker", "wait 10");
-        Assert.True(At(o, "scene nineTh_floor") > 17);
+        // Paused while the corridor's first hint holds time at 0: closing the panel lets time run again.
+        o = Play("Corridor", "wait 4", "click Pause", "wait 1", "swipe up", "wait 1", "click Blocker", "wait 3", "look");
+        Has(o, "look time scale 1 audio on");
+        HasNo(o, "look Blocker");
     }
 
     [Fact]
@@ -214,10 +216,9 @@ public class JobTests
     [Fact]
     public void Job31_AppPause()
     {
-        string o = Play("Elevator", "wait 1", "pause", "look", "wait 1", "resume", "look", "wait 9");
-        Has(o, "look time scale 1 audio paused");
-        Assert.True(At(o, "look time scale 1 audio on") > At(o, "look time scale 1 audio paused"));
-        Has(o, "scene nineTh_floor");
+        // Coming back runs time again, even where the corridor's first hint had frozen it.
+        string o = Play("Corridor", "wait 4", "pause", "look", "wait 1", "resume", "look");
+        Assert.True(At(o, "look time scale 1 audio on") > At(o, "look time scale 0 audio paused"));
     }
 
     [Fact]
