@@ -77,11 +77,11 @@ public class CorridorPlayground : MonoBehaviour
         trackObstacles.position += Vector3.right * Time.deltaTime * -1 * speed;
     }
 	void HippoGoToelevator(){
-        TutorialController.Instance.CurrentSceneTutorialEnd();
-
         if (TutorialController.Instance.HelperIsActive()){
            AudioController.PlaySound("hp-54");
         }
+
+        TutorialController.Instance.CurrentSceneTutorialEnd();
 
         hippo.SetControl = false;
 

@@ -66,6 +66,7 @@ public class JobTests
         Assert.InRange(fill, 0.2f, 0.9f);
         Assert.True(At(o, "anim Hippo 0 Collision") > 4);
         Assert.True(At(o, "anim Elevator 0 ElevatorOpening") < At(o, "scene Elevator"));
+        Assert.True(At(o, "sound hp-54") < At(o, "anim Elevator 0 ElevatorOpening"));
     }
 
     [Fact]
