@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Spine.Unity;
 
 public static class Program
 {
@@ -171,6 +172,12 @@ public static class Player
             Toggle toggle = go.GetComponent<Toggle>();
             if (toggle != null)
                 s += toggle.isOn ? " on" : " off";
+            Renderer renderer = go.GetComponent<Renderer>();
+            if (renderer != null && renderer.material.HasProperty("_Alpha"))
+                s += " alpha " + N(renderer.material.GetFloat("_Alpha"));
+            SkeletonAnimation skeleton = go.GetComponent<SkeletonAnimation>();
+            if (skeleton != null && skeleton.skeleton.Skin != null)
+                s += " skin " + skeleton.skeleton.Skin;
             Host.Emit("look", s);
         }
     }

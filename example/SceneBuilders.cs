@@ -256,7 +256,8 @@ public static class SceneBuilders
         Vector3[] good = { new Vector3(-5, 2, 0), new Vector3(-3, -3, 0), new Vector3(6, 4, 0) };
         for (int i = 0; i < good.Length; i++)
             MakeMicrobe("Microbe" + i, good[i], false);
-        Walls(Vector3.zero, 20, 12);
+        // The scene's edge: a microbe's centre stays within x -8..8, y -4..4, where the camera can follow it.
+        Walls(Vector3.zero, 17, 9);
     }
 
     static Image Fill(string name, Transform parent, float fill)

@@ -97,14 +97,15 @@ public class JobTests
     [Fact]
     public void Job07_MicroscopeHunt()
     {
-        // The microbes' path depends only on the seed, so a first run maps it and a second follows it by dragging.
+        // The microbes' path depends only on the (default) seed, so a first run maps it and a second follows it by
+        // dragging, after 15 s in which the microbe has reached the scene's edge.
         var steps = Enumerable.Range(0, 40).ToList();
-        List<string> probe = new List<string> { "seed 3" };
+        List<string> probe = new List<string> { "wait 15" };
         foreach (int i in steps)
             probe.AddRange(new[] { "look", "drag 0 0 0 0 0.5" });
         string map = Play("Microscope", probe.ToArray());
         string[] looks = map.Split(new[] { "look BadMicrobe (" }, StringSplitOptions.None).Skip(1).ToArray();
-        List<string> play = new List<string> { "seed 3" };
+        List<string> play = new List<string> { "wait 15" };
         float camX = 0, camY = 0;
         foreach (string l in looks)
         {

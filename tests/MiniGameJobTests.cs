@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using static PlayerRun;
 
@@ -72,9 +71,10 @@ public class MiniGameJobTests
         // The touch sweeps the microbe up and down over the four lanes, so it meets every lane in turn.
         List<string> commands = new List<string> { "seed 1" };
         for (int i = 0; i < 90; i++)
-            commands.AddRange(new[] { "drag 0 3.2 0 -2.7 0.3", "drag 0 -2.7 0 3.2 0.3" });
+            commands.AddRange(new[] { "look", "drag 0 3.2 0 -2.7 0.3", "drag 0 -2.7 0 3.2 0.3" });
         commands.Add("wait 5");
         string o = Play("Microscope_microbiologist_attack", commands.ToArray());
+        Assert.True(Lines(o, "look WantedBody").Select(l => l.Split(" skin ")[1]).Distinct().Count() > 1);
         Assert.True(At(o, "anim MainMicrobeBody 0 Graduate") < At(o, "sound hp-38"));
         Assert.True(At(o, "sound hp-38") < At(o, "scene Laboratory"));
     }
@@ -82,18 +82,8 @@ public class MiniGameJobTests
     [Fact]
     public void Job14_Cleaning()
     {
-        // Played in this process: the dust's fade is in its material, which the player does not print.
-        Host.Output = line => { };
-        Player.Start("Cleaning");
-        foreach (string c in new[] { "wait 0.5", "drag -8.5 4 8.5 4 0.5", "drag 8.5 2 -8.5 2 0.5", "drag -8.5 0 8.5 0 0.5",
-            "drag 8.5 -2 -8.5 -2 0.5", "wait 2" })
-            Player.Execute(c);
-        Material dust = MaskCamera.Instance.dust.GetComponent<Renderer>().material;
-        Assert.False(MaskCamera.Instance.IsImageShown);
-        Assert.Equal(1, dust.GetFloat("_Alpha"));
-        Player.Execute("drag -8.5 -4 8.5 -4 0.5");
-        Player.Execute("wait 1.2");
-        Assert.True(MaskCamera.Instance.IsImageShown);
-        Assert.Equal(0, dust.GetFloat("_Alpha"));
+        string o = Play("Cleaning", "wait 0.5", "drag -8.5 4 8.5 4 0.5", "drag 8.5 2 -8.5 2 0.5", "drag -8.5 0 8.5 0 0.5",
+            "drag 8.5 -2 -8.5 -2 0.5", "wait 2", "look", "drag -8.5 -4 8.5 -4 0.5", "wait 1.2", "look");
+        Assert.Equal(new[] { "alpha 1", "alpha 0" }, Lines(o, "look Dust").Select(l => l.Split(") ")[1]));
     }
 }

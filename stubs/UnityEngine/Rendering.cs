@@ -102,6 +102,11 @@ namespace UnityEngine
             floats.TryGetValue(name, out value);
             return value;
         }
+
+        public bool HasProperty(string name)
+        {
+            return floats.ContainsKey(name);
+        }
     }
 
     public class Texture : Object
