@@ -18,6 +18,8 @@ public class DoorController : MonoBehaviour
 	public void Close()
 	{
 		AudioController.PlaySound("doorCollision");
+		isOpen = false;
+		GetComponent<BoxCollider2D> ().enabled = false;
 		animation.state.SetAnimation(0, "DoorClosing", false);
 	}
 

@@ -152,13 +152,11 @@ public class EmptyBottle : MonoBehaviour
     /// </summary>
     void Mixing()
     {
+        mixing = false;
         degree.DOColor(new Color(0,0,0, 0), 0.3f).OnComplete( ()=> 
 	    {
-            mixing = true;
-        
             hand.DOScale(new Vector3(0.6f, 0.6f,0.6f), 0.3f).OnComplete( ()=> 
 	        {
-                mixing = true;
                 hand.DOScale(new Vector3(0.5f, 0.5f,0.5f), 0.2f).SetLoops(3,  LoopType.Yoyo).SetDelay(0.3f);
                 hand.DORotate(new Vector3(0, 0, -90), 3.6f).SetDelay(0.5f).OnComplete( ()=> 
 	            {

@@ -18,7 +18,7 @@ public class MicrobeForMiniGame4 : MonoBehaviour
         number = numberMicrobe;
         mainMicrobeTR = mainMicrobe;
         start = true;
-        transform.DOMoveX(-10, speed).SetEase(Ease.Linear).OnComplete(() =>
+        moving = transform.DOMoveX(-10, speed).SetEase(Ease.Linear).OnComplete(() =>
         {
             Destroy(gameObject);
         });

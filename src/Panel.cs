@@ -14,7 +14,7 @@ public class ButtonOfPanel : MonoBehaviour {
         // Without a stored mode gameMode stays null and every button stays visible.
         if (BufferManager.GetVar(BufferManager.Vars.GameMode) != null)
         {
-            gameMode = BufferManager.GetVar(BufferManager.Vars.GameMode).ToString(); 
+            gameMode = ((EnumeratorsType.GameMod)(int)BufferManager.GetVar(BufferManager.Vars.GameMode)).ToString(); 
         }
         if (numVariant == 2 && gameMode == "easy")
         {

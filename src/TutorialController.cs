@@ -188,8 +188,8 @@ public class TutorialController : MonoBehaviour
             if (tranc != null)
                 DOVirtual.DelayedCall(1.6f, () => 
                 {
-                    tranc.DOMove(b.position, 1.5f).OnComplete(() => {});
-                }, true).SetEase(Ease.Linear).SetLoops(-1);
+                    tranc.DOMove(b.position, 1.5f).OnComplete(() => { tranc.position = a; });
+                }, true).SetEase(Ease.Linear).SetLoops(-1).SetLink(tranc.gameObject);
         }
     }
 
@@ -200,7 +200,7 @@ public class TutorialController : MonoBehaviour
             Transform tranc = CreatTutorialObject(fingerPrefab, a.position).transform;
             if (tranc != null)
                 DOVirtual.DelayedCall(1.6f, () => { tranc.DOMove(b.position, 1.5f).
-                        OnComplete(() => { tranc.position = a.position; }); }, true).SetEase(Ease.Linear).SetLoops(-1);
+                        OnComplete(() => { tranc.position = a.position; }); }, true).SetEase(Ease.Linear).SetLoops(-1).SetLink(tranc.gameObject);
         }
     }
 

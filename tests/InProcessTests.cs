@@ -103,6 +103,35 @@ public class InProcessTests
         Run("wait 0.5");
         Assert.Empty(TutorialController.Instance.helpObjects);
         Assert.True(PlayerPrefs.HasKey("Scene" + (int)Scenes.OperatingRoom));
+
+        // The swipe hint's finger goes back to its start after each pass.
+        Start("OpenMicroscope");
+        Run("wait 2");
+        bool back = false;
+        for (int i = 0; i < 15 && !back; i++)
+        {
+            Run("wait 0.1");
+            back = TutorialController.Instance.helpObjects.Last().transform.position == Vector3.zero;
+        }
+        Assert.True(back);
+    }
+
+    [Fact]
+    public void OperatingRoomHidesSecondPatchesInEasyMode()
+    {
+        BufferManager.SetVar(BufferManager.Vars.GameMode, (int)EnumeratorsType.GameMod.easy);
+        try
+        {
+            Start("OperatingRoom");
+            Run("wait 1", "tap -4 0", "wait 1");
+        }
+        finally
+        {
+            BufferManager.SetVar(BufferManager.Vars.GameMode, null);
+        }
+        ButtonOfPanel[] shown = Object.FindObjectsOfType<ButtonOfPanel>();
+        Assert.Equal(3, shown.Length);
+        Assert.All(shown, b => Assert.Equal(1, b.numVariant));
     }
 
     [Fact]

@@ -144,8 +144,10 @@ public class JobTests
         string Tap(int tube) => "tap " + F(SceneBuilders.TubeX(tube)) + " -2";
         int a = Tube((int)recipe.x), b = Tube((int)recipe.y), wrong = Enumerable.Range(0, 5).First(i => i != a && i != b);
         string o = Play("TableWithTestTubes", "seed 2", "wait 1", Tap(b), "wait 5", Tap(wrong), "wait 5",
-            Tap(b), "wait 5", Tap(a), "wait 5", "tap 4 -2", "wait 15");
+            Tap(b), "wait 5", Tap(a), "wait 5", "tap 4 -2", "wait 0.5", "tap 4 -2", "wait 15");
         Has(o, "sound hp-12");
+        // A tap while the flask mixes does not start the mixing again.
+        Assert.Single(Lines(o, "sound hp-15"));
         Assert.True(At(o, "sound hp-14") > At(o, "sound hp-12"));
         Has(o, "scene OpenMicroscope");
     }

@@ -77,6 +77,10 @@ public class MiniGameJobTests
         Assert.True(Lines(o, "look WantedBody").Select(l => l.Split(" skin ")[1]).Distinct().Count() > 1);
         Assert.True(At(o, "anim MainMicrobeBody 0 Graduate") < At(o, "sound hp-38"));
         Assert.True(At(o, "sound hp-38") < At(o, "scene Laboratory"));
+        // At the end the lane microbes fly off up and right, and stop running along their lanes.
+        string[] fled = Lines(o, "look LaneMicrobe(Clone) (").Where(l => Time(l) > At(o, "anim MainMicrobeBody 0 Graduate")).ToArray();
+        Assert.NotEmpty(fled);
+        Assert.All(fled, l => Assert.True(float.Parse(l.Split('(')[2].Split(',')[0], System.Globalization.CultureInfo.InvariantCulture) >= 10, l));
     }
 
     [Fact]

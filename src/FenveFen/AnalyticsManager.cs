@@ -137,12 +137,12 @@ namespace FenveFen{
 							//detect it's kind of value
 							float floatvalue = 0;
 							int intvalue = 0;
-							if (float.TryParse(param_value, out floatvalue)){
-								param = floatvalue;
-								LogMessage(unity_event_name+" param "+param_key+" is float");
-							}else if (int.TryParse(param_value, out intvalue)){
+							if (int.TryParse(param_value, out intvalue)){
 								param = intvalue;
 								LogMessage(unity_event_name+" param "+param_key+" is int");
+							}else if (float.TryParse(param_value, out floatvalue)){
+								param = floatvalue;
+								LogMessage(unity_event_name+" param "+param_key+" is float");
 							}else{
 								param = param_value;
 								LogMessage(unity_event_name+" param "+param_key+" is string");

@@ -53,6 +53,7 @@ namespace FenveFen
 
         protected virtual void AnimatePanel(bool show, bool use_tween)
         {
+            pannel.DOKill();
             if (use_tween)
             {
                 // Showing turns the objects on before scaling up; hiding turns them off only after

@@ -37,7 +37,7 @@ namespace FenveFen
                 // Очищаем содержимое родительского объекта
                 for (int i = toggles_parrent.childCount-1; i >=0 ; i--)
                 {
-                    Destroy(toggles_parrent.GetChild(i).gameObject);
+                    DestroyImmediate(toggles_parrent.GetChild(i).gameObject);
                 }
 
                 ToggleGroup group = toggles_parrent.GetComponent<ToggleGroup>();

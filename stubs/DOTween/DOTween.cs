@@ -146,6 +146,14 @@ namespace DG.Tweening
             return t;
         }
 
+        // The tween is killed once the linked object is destroyed (DOTween's default link behaviour).
+        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween
+        {
+            if (t != null)
+                t.target = gameObject;
+            return t;
+        }
+
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
             if (t != null)
