@@ -120,7 +120,7 @@ public partial class OpenMicroscopePlayground : MonoBehaviour
 		});
 	}
 
-	void Win() // <-------- END MINI GAME SCENE
+	void Win()
 	{
 		TutorialController.Instance.CurrentSceneTutorialEnd();
 

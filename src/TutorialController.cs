@@ -109,7 +109,7 @@ public class TutorialController : MonoBehaviour
         return helpObject;
     }
 
-    public void DestroyAllHelps() //Working!!!
+    public void DestroyAllHelps()
     {
         // Entries that are already destroyed fail Unity's bool check and are skipped.
         for (int i = 0; i < helpObjects.Count; i++)
@@ -118,7 +118,7 @@ public class TutorialController : MonoBehaviour
         helpObjects.Clear ();
     }
 
-    public void DestroyByIndex(int index) //Working!!!
+    public void DestroyByIndex(int index)
     {
         // The destroyed entry stays in the list. An index outside the list throws.
         Destroy(helpObjects[index]);
@@ -129,7 +129,7 @@ public class TutorialController : MonoBehaviour
     #region Different help tipes
 
     //Highlight a object with helping arrow
-    public void HighlightTheObject(Vector2 point, float distanceToThePoint, EnumeratorsType.PositionOnTheDcreen positionOnTheScreen,Transform parent = null) //Working!!!
+    public void HighlightTheObject(Vector2 point, float distanceToThePoint, EnumeratorsType.PositionOnTheDcreen positionOnTheScreen,Transform parent = null)
     {
         if (!tutorialEnded.Contains((int)SceneLoader.Instance.GetTargetScene()))
         {
