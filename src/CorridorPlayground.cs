@@ -63,11 +63,11 @@ public class CorridorPlayground : MonoBehaviour
         AudioController.PlayMusic("Loop 23 song");
     }
 
-    float PassedWay (float posHippo)
+    float PassedWay (float posElevator)
     {
         // Maps the elevator x to the marker x; elevator x 0 gives 6, and every 16.6 units it moves
         // left moves the marker one unit right.
-        return posHippo/ -16.6f + 6f;
+        return posElevator/ -16.6f + 6f;
     }
 
     void Looper (float speed)
@@ -76,7 +76,7 @@ public class CorridorPlayground : MonoBehaviour
         track.position += Vector3.right * Time.deltaTime * -1 * speed;
         trackObstacles.position += Vector3.right * Time.deltaTime * -1 * speed;
     }
-	void HippoGoToelevator(){
+	void HippoGoToElevator(){
         if (TutorialController.Instance.HelperIsActive()){
            AudioController.PlaySound("hp-54");
         }
@@ -159,7 +159,7 @@ public class CorridorPlayground : MonoBehaviour
         {
             Looper(speedCorridor);
 
-            // Once the marker reaches x 6 the run stops, so HippoGoToelevator is called only once.
+            // Once the marker reaches x 6 the run stops, so HippoGoToElevator is called only once.
             if (passedWay.position.x < 6f)
             {
                 passedWay.position = new Vector2(PassedWay(elevatorTR.position.x), passedWay.position.y);
@@ -168,7 +168,7 @@ public class CorridorPlayground : MonoBehaviour
             }
             else
             {
-                HippoGoToelevator();
+                HippoGoToElevator();
                 run = false;
             }
 

@@ -13,7 +13,7 @@ public class Crane : MonoBehaviour
     public Transform tongs;
     private Vector2 zeroPosition;
     private bool takeOrgan = false;
-    private Transform tmp;
+    private Transform organ;
     private Vector3 oldScale;
 
     private void Awake()
@@ -57,17 +57,17 @@ public class Crane : MonoBehaviour
         // parent with its old scale.
         if (!takeOrgan)
         {
-            tmp = LaserAttak.Instance.GetSelectOrgan.transform;
-            oldScale = tmp.localScale;
-            tmp.parent = tongs;
-            tmp.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+            organ = LaserAttak.Instance.GetSelectOrgan.transform;
+            oldScale = organ.localScale;
+            organ.parent = tongs;
+            organ.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             takeOrgan = true;
         }
         else
         {
             takeOrgan = false;
-            tmp.parent = LaserAttak.Instance.GetParentOrgans;
-            tmp.localScale = oldScale;
+            organ.parent = LaserAttak.Instance.GetParentOrgans;
+            organ.localScale = oldScale;
             PlayAnimation(2);
         }
     }

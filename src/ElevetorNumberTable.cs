@@ -12,7 +12,7 @@ public class ElevetorNumberTable : MonoBehaviour
     public GameObject ind;
     public Transform elevatorDoor;
         
-    void UpdateScores(float val)
+    void UpdateNumber(float val)
     {
         number.text = Mathf.FloorToInt(val).ToString();
     }
@@ -30,7 +30,7 @@ public class ElevetorNumberTable : MonoBehaviour
     {
         AudioController.PlayMusic("Loop 26 song");
         // Counts from 1 to 7 over 6 seconds. FloorToInt shows 7 only at the final step.
-        DOVirtual.Float(1, 7, 6, UpdateScores).SetEase(Ease.Linear).OnComplete(()=>{FinishAnimation();});
+        DOVirtual.Float(1, 7, 6, UpdateNumber).SetEase(Ease.Linear).OnComplete(()=>{FinishAnimation();});
     }
 
     public void Skip()

@@ -82,14 +82,14 @@ public class EmptyBottle : MonoBehaviour
 
     Color32 ColorMixing(Color32 color1, Color32 color2)
     {
-        Color32 mixing;
+        Color32 mix;
         // Channel sums are ints, so nothing overflows. 255 and 0 average to 127.5, which rounds to
         // 128.
-        mixing.r = (byte)Mathf.RoundToInt((color1.r + color2.r) * 0.5f);
-        mixing.g = (byte)Mathf.RoundToInt((color1.g + color2.g) * 0.5f);
-        mixing.b = (byte)Mathf.RoundToInt((color1.b + color2.b) * 0.5f);
-        mixing.a = 255;
-        return mixing;
+        mix.r = (byte)Mathf.RoundToInt((color1.r + color2.r) * 0.5f);
+        mix.g = (byte)Mathf.RoundToInt((color1.g + color2.g) * 0.5f);
+        mix.b = (byte)Mathf.RoundToInt((color1.b + color2.b) * 0.5f);
+        mix.a = 255;
+        return mix;
     }
 
     public void MixingActivate(Image degreeMix)
@@ -109,30 +109,30 @@ public class EmptyBottle : MonoBehaviour
 
     public void TapEaseMode ()
     {
-        TupToBotttle ();
+        TapToBottle ();
     }
 
-    void TupToBotttle()
+    void TapToBottle()
     {
         if (!mixing)
         {
             int step = 0;
-            Image colorOBJ;
+            Image freeSlot;
             TutorialController.Instance.DestroyAllHelps ();
             
-           // add COlorOBJ
+           // add freeSlot
             if (properComponent_1 >= 0)
             {
-                colorOBJ = colorSlot_2;
+                freeSlot = colorSlot_2;
                 step = 2;
             }
             else
             {
                 step = 1;
-                colorOBJ = colorSlot_1;
+                freeSlot = colorSlot_1;
             }
             LaboratoryTableController.Instance.TapEmptiedCapacity(
-                this, gameObject.transform.position, colorOBJ, step
+                this, gameObject.transform.position, freeSlot, step
             );
         }
         else
@@ -143,7 +143,7 @@ public class EmptyBottle : MonoBehaviour
 
     public void OnTouchDown ()
     {
-        TupToBotttle ();
+        TapToBottle ();
     }
 
     /// <summary>

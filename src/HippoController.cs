@@ -16,7 +16,7 @@ public class HippoController : MonoBehaviour
     /// <summary>
     /// Starts on lane 3, the highest index, so at first only an upward swipe can change lanes.
     /// </summary>
-    private int curentLine = 3;
+    private int currentLine = 3;
     private bool isSwipe;
     private bool control;
     public Transform target;
@@ -102,33 +102,33 @@ public class HippoController : MonoBehaviour
         // a collision or patient talk is running.
         if (!isSwipe && control)
         {
-            if (gesture.swipe.ToString() == "Down" && curentLine < 3)
+            if (gesture.swipe.ToString() == "Down" && currentLine < 3)
             {
                 TutorialController.Instance.DestroyAllHelps();
                 isSwipe = true;
-                curentLine++;              
+                currentLine++;              
                 // Z depth follows the lane index so nearer lanes draw in front, e.g. lane 2 gives
                 // z = (2+1.1)*-1 = -3.1.
-                gameObject.transform.DOMoveZ((curentLine+1.1f)*-1,0);
-                gameObject.transform.DOMoveY(corridorLines[curentLine], 0.3f).OnComplete(
+                gameObject.transform.DOMoveZ((currentLine+1.1f)*-1,0);
+                gameObject.transform.DOMoveY(corridorLines[currentLine], 0.3f).OnComplete(
                     () =>
                     {
                         isSwipe = false;
                     });
             }
                 
-            if (gesture.swipe.ToString() == "Up" && curentLine > 0)
+            if (gesture.swipe.ToString() == "Up" && currentLine > 0)
             {
                 // An upward swipe also resumes time, which was frozen for the tutorial at the
                 // start.
                 Time.timeScale = 1;
                 TutorialController.Instance.DestroyAllHelps();             
-                curentLine--;
+                currentLine--;
                 // This gives z = (lane+1)*-1.1, which differs slightly from the downward formula,
                 // e.g. lane 2 gives -3.3 here but -3.1 there.
-                gameObject.transform.DOMoveZ((curentLine + 1) * -1.1f, 0);
+                gameObject.transform.DOMoveZ((currentLine + 1) * -1.1f, 0);
                 isSwipe = true;
-                gameObject.transform.DOMoveY(corridorLines[curentLine], 0.3f).OnComplete(
+                gameObject.transform.DOMoveY(corridorLines[currentLine], 0.3f).OnComplete(
                     () =>
                     {
                         isSwipe = false;

@@ -149,16 +149,16 @@ public class InputManager : MonoBehaviour
 	private void FocusedItems ()
 	{
 		TouchPhase touchPhase = new TouchPhase();
-		Vector3 touchPosition = new Vector3 (); 
+		Vector3 position = new Vector3 (); 
 
 		if (Input.touchCount > 0)
 		{
 			Touch touch = Input.GetTouch (0);
 			touchPhase = touch.phase;
-			touchPosition = touch.position;
+			position = touch.position;
 		}
 
-		touchPosition = Camera.main.ScreenToWorldPoint (touchPosition);
+		position = Camera.main.ScreenToWorldPoint (position);
 
 		// Focused items skip Began because a new touch is handed out through the raycast path.
 		if (touchPhase != TouchPhase.Began)
@@ -169,7 +169,7 @@ public class InputManager : MonoBehaviour
 			{
 				InputBase focused_item = focused[i];
 
-				Touch (focused_item, touchPhase, touchPosition, true);
+				Touch (focused_item, touchPhase, position, true);
 			}
 		}
 	}

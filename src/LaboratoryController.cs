@@ -138,7 +138,7 @@ public class LaboratoryController : MonoBehaviour
     /// Results sequence after mini-game 0: the hippo holds the two result items, the personage
     /// walks in and takes them, and the hippo speaks before the game returns to the office.
     /// </summary>
-    private void ContinueOneMiniGame()
+    private void ContinueFirstMiniGame()
     {
         // Fires before any animation, so listeners see completion as soon as the scene opens.
         OnLevelComplete?.Invoke();
@@ -148,15 +148,15 @@ public class LaboratoryController : MonoBehaviour
         hippoAnimation.skeleton.SetAttachment("weapon3", "k111");
         // The default tint applies when no mixture color was stored. If a value is stored, it must
         // be a boxed Color32, or the cast throws.
-        Color32 ColorMixture = new Color32(255, 240, 230, 255);
+        Color32 colorMixture = new Color32(255, 240, 230, 255);
             
         if (BufferManager.GetVar(BufferManager.Vars.MixtureColor) != null)
-            ColorMixture = (Color32)BufferManager.GetVar(BufferManager.Vars.MixtureColor);
+            colorMixture = (Color32)BufferManager.GetVar(BufferManager.Vars.MixtureColor);
             
         // The same tint goes on the hippo's slot now and the personage's slot in advance, so the
         // colour stays the same when the item changes hands.
-        hippoAnimation.skeleton.FindSlot("weapon3").SetColor(ColorMixture);
-        personageAnimation.skeleton.FindSlot("weapon2").SetColor(ColorMixture);
+        hippoAnimation.skeleton.FindSlot("weapon3").SetColor(colorMixture);
+        personageAnimation.skeleton.FindSlot("weapon2").SetColor(colorMixture);
             
             
             
@@ -195,10 +195,10 @@ public class LaboratoryController : MonoBehaviour
     }
 
     /// <summary>
-    /// Same results sequence as ContinueOneMiniGame for mini-game 3. Only the first voice clip
+    /// Same results sequence as ContinueFirstMiniGame for mini-game 3. Only the first voice clip
     /// differs.
     /// </summary>
-    private void ContinueFourtMiniGame()
+    private void ContinueFourthMiniGame()
     {
             
         OnLevelComplete?.Invoke();
@@ -207,13 +207,13 @@ public class LaboratoryController : MonoBehaviour
         hippoAnimation.skeleton.SetAttachment("weapon2", "k222");
         hippoAnimation.skeleton.SetAttachment("weapon3", "k111");
 
-        Color32 ColorMixture = new Color32(255, 240, 230, 255);
+        Color32 colorMixture = new Color32(255, 240, 230, 255);
             
         if (BufferManager.GetVar(BufferManager.Vars.MixtureColor) != null)
-            ColorMixture = (Color32)BufferManager.GetVar(BufferManager.Vars.MixtureColor);
+            colorMixture = (Color32)BufferManager.GetVar(BufferManager.Vars.MixtureColor);
             
-        hippoAnimation.skeleton.FindSlot("weapon3").SetColor(ColorMixture);
-        personageAnimation.skeleton.FindSlot("weapon2").SetColor(ColorMixture);
+        hippoAnimation.skeleton.FindSlot("weapon3").SetColor(colorMixture);
+        personageAnimation.skeleton.FindSlot("weapon2").SetColor(colorMixture);
             
             
             
@@ -306,13 +306,13 @@ public class LaboratoryController : MonoBehaviour
             // Reset before playing the results so that the next load of this scene starts a
             // mini-game instead of showing results again.
             BufferManager.SetVar(BufferManager.Vars.NumberEndminiGame, -1);
-            ContinueOneMiniGame();
+            ContinueFirstMiniGame();
         }
 
         if (numMiniGameEnded == 3)
         {
             BufferManager.SetVar(BufferManager.Vars.NumberEndminiGame, -1);
-            ContinueFourtMiniGame();
+            ContinueFourthMiniGame();
         }
 
         // When numberNextMinigame was never stored (a game chosen in the menu), the selection

@@ -133,17 +133,17 @@ public class LaboratoryTableController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pours the pipette's colour into the next free flask slot; countSlotsCoplete == 2 means both
+	/// Pours the pipette's colour into the next free flask slot; countSlotsComplete == 2 means both
 	/// slots are now filled and the mix is judged.
 	/// </summary>
-	public void TapEmptiedCapacity(EmptyBottle bottle, Vector2 positionBotte, Image freeSlot, int countSlotsCoplete)
+	public void TapEmptiedCapacity(EmptyBottle bottle, Vector2 positionBottle, Image freeSlot, int countSlotsComplete)
 	{
 		if(pipette.IsUsed && ready)
 		{
 			ready = false;
-			pipette.GetTransform.DOMove(new Vector2(positionBotte.x + 0.42f, 5.6f), 0.5f).OnComplete(()=>
+			pipette.GetTransform.DOMove(new Vector2(positionBottle.x + 0.42f, 5.6f), 0.5f).OnComplete(()=>
 				{
-					pipette.GetTransform.DOMoveY(positionBotte.y + 2.9f, 0.5f).OnComplete(()=>
+					pipette.GetTransform.DOMoveY(positionBottle.y + 2.9f, 0.5f).OnComplete(()=>
 						{
 							freeSlot.color = pipette.GetImage.color;
 							bottle.SetColorNumber = pipette.NumberSelection;
@@ -153,12 +153,12 @@ public class LaboratoryTableController : MonoBehaviour {
 									pipette.IsUsed = false;
 									pipette.NumberSelection = -1;
 
-									pipette.GetTransform.DOMove(new Vector2(positionBotte.x + 0.3f, 5.6f), 0.5f).OnComplete(()=>
+									pipette.GetTransform.DOMove(new Vector2(positionBottle.x + 0.3f, 5.6f), 0.5f).OnComplete(()=>
 											{
 												// Order of the two components does not matter:
 												// either pairing of the recipe colours counts as
 												// right.
-												if(countSlotsCoplete == 2)
+												if(countSlotsComplete == 2)
 												{
 													if(mainBottle.GetComponentNumber1 == levels[numberMicrobe].numberColor1 && mainBottle.GetComponentNumber2 == levels[numberMicrobe].numberColor2)
 													{
@@ -192,16 +192,16 @@ public class LaboratoryTableController : MonoBehaviour {
 	/// colour pours it back; a pipette holding another colour first returns it to its own tube,
 	/// then retries this tap.
 	/// </summary>
-	public void TapToBottle(TestTube bottle, Vector2 positionBotte, Color32 color, int numColor, bool isEmpty)
+	public void TapToBottle(TestTube bottle, Vector2 positionBottle, Color32 color, int numColor, bool isEmpty)
 	{
 		if(ready)
 		{
 			if(!pipette.IsUsed && !isEmpty)
 			{
 				ready = false;
-				pipette.GetTransform.DOMove(new Vector2(positionBotte.x + 0.42f, 5.6f), 0.5f).SetEase(Ease.InOutCubic).OnComplete(() => 
+				pipette.GetTransform.DOMove(new Vector2(positionBottle.x + 0.42f, 5.6f), 0.5f).SetEase(Ease.InOutCubic).OnComplete(() => 
 					{
-						pipette.GetTransform.DOMoveY(positionBotte.y + 2.9f, 0.5f).SetEase(Ease.InOutCubic).OnComplete(() => 
+						pipette.GetTransform.DOMoveY(positionBottle.y + 2.9f, 0.5f).SetEase(Ease.InOutCubic).OnComplete(() => 
 							{
 								pipette.GetImage.color = color;
 								pipette.GetImage.DOFillAmount(1f, 0.7f).SetEase(Ease.OutBack);
@@ -213,7 +213,7 @@ public class LaboratoryTableController : MonoBehaviour {
 										pipette.IsUsed = true;
 										bottle.IsEmpty = true;
 
-										pipette.GetTransform.DOMove(new Vector2(positionBotte.x + 0.3f, 5.6f), 0.5f)
+										pipette.GetTransform.DOMove(new Vector2(positionBottle.x + 0.3f, 5.6f), 0.5f)
 											.SetEase(Ease.InOutCubic)
 											.OnComplete(()=> 
 												{
@@ -240,7 +240,7 @@ public class LaboratoryTableController : MonoBehaviour {
 				if(pipette.NumberSelection == numColor)
 				{
 					ready = false;
-					pipette.GetTransform.DOMoveY(positionBotte.y + 2.9f, 0.5f).OnComplete(()=>
+					pipette.GetTransform.DOMoveY(positionBottle.y + 2.9f, 0.5f).OnComplete(()=>
 						{
 							pipette.GetImage.DOFillAmount(0, 0.7f).SetEase(Ease.OutBack);
 							bottle.GetImage.DOFillAmount(1f, 0.7f).SetEase(Ease.OutBack).OnComplete(()=> 
@@ -248,7 +248,7 @@ public class LaboratoryTableController : MonoBehaviour {
 									pipette.IsUsed = false;
 									bottle.IsEmpty = false;
 
-									pipette.GetTransform.DOMove(new Vector2(positionBotte.x + 0.3f, 5.6f), 0.5f)
+									pipette.GetTransform.DOMove(new Vector2(positionBottle.x + 0.3f, 5.6f), 0.5f)
 										.OnComplete(()=> 
 											{
 												ready = true;
@@ -283,7 +283,7 @@ public class LaboratoryTableController : MonoBehaviour {
 											ready = true;
 											// Ready is set true first because the retry returns at
 											// once while ready is false.
-											TapToBottle(bottle, positionBotte, color, numColor, false);
+											TapToBottle(bottle, positionBottle, color, numColor, false);
 										});
 								});
 						});

@@ -4,7 +4,7 @@ public class LikeButton : MonoBehaviour {
     string ios_app_bundle = string.Empty;
     string wp_app_bundle = string.Empty;
 
-    string android_makret_app_url = "market://details?id=";
+    string android_market_app_url = "market://details?id=";
     string ios_market_app_url = "itms-apps://itunes.apple.com/app/";
     string wp_market_app_url = "ms-windows-store:navigate?appid=";
 
@@ -38,7 +38,7 @@ public class LikeButton : MonoBehaviour {
         switch (GetPlatform())
         {
             case 0:
-                market_url = android_makret_app_url + app_alias;
+                market_url = android_market_app_url + app_alias;
                 break;
             case 1:
                 market_url = ios_market_app_url + app_alias;

@@ -7,7 +7,7 @@ public class MainMicrobe : MonoBehaviour
     public SkeletonAnimation microbe;
     public Transform centerHead;
     private Tween moveTween;
-    public SkeletonAnimation GEtAnimations
+    public SkeletonAnimation GetAnimations
     {
         get { return microbe;}
     }

@@ -10,7 +10,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
 {
     public static MicrobeAtakPlayground Instance;
     public List<Transform> lines;
-    int curentLine=1;
+    int currentLine=1;
     public Transform pointFoto;
     public Transform pointInfoCarte;
     public GameObject prefabMicroe;
@@ -150,8 +150,8 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
         indicator.fillAmount = 0f;
         finish = false;
         control = true;
-        // The microbe starts level with lane curentLine (index 1).
-        mainMicrobe.transform.position = new Vector2(mainMicrobe.transform.position.x, lines[curentLine].position.y);
+        // The microbe starts level with lane currentLine (index 1).
+        mainMicrobe.transform.position = new Vector2(mainMicrobe.transform.position.x, lines[currentLine].position.y);
         if (TutorialController.Instance.HelperIsActive())
         {
             ChangeMicrobe(1);
@@ -232,7 +232,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
                 Camera.main.transform.DOMoveX(-4f,1.3f);
                 // After "Graduate" finishes, "IdleGraduate" plays on track 1. The value returned
                 // by PlaySound is used as the delay before loading the lab.
-                mainMicrobe.GEtAnimations.state.SetAnimation(0, "Graduate", false).End+=(e,d)=>{ mainMicrobe.GEtAnimations.state.SetAnimation(1, "IdleGraduate", false);TweenCallback p = () =>
+                mainMicrobe.GetAnimations.state.SetAnimation(0, "Graduate", false).End+=(e,d)=>{ mainMicrobe.GetAnimations.state.SetAnimation(1, "IdleGraduate", false);TweenCallback p = () =>
                 {
                 // Must be set before the scene switch so the lab scene can read which mini-game
                 // ended.

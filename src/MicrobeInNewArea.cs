@@ -24,7 +24,7 @@ public class MicrobeInNewArea : MonoBehaviour
 	/// <summary>
 	/// /GET EVIL MICROBE
 	/// </summary>
-	public ParticleSystem GetPalsma
+	public ParticleSystem GetPlasma
 	{
 		get{ return plasma;}
 	}

@@ -13,14 +13,14 @@ public class MicroscopePlayground : MonoBehaviour {
     public Transform centerScreen;
     public Image ringDelight;
 	private bool delight = false;
-	private Tween tmpTweeen;
+	private Tween delightTween;
     public GameObject flash;
     private int numberBadMicrobe;
     public Microbe badMicrobe;
     public FotoBadMicrobe foto;
-    private bool playVoic;
+    private bool playVoice;
 	public GameMod gameMode;
-	private bool fotoTeked=false;
+	private bool fotoTaken=false;
 
 	public Vector2 PointCenter { get { return centerScreen.position; } }
 
@@ -50,7 +50,7 @@ public class MicroscopePlayground : MonoBehaviour {
     public void TakeAPhoto()
     {
 		TutorialController.Instance.CurrentSceneTutorialEnd();
-		fotoTeked = true;
+		fotoTaken = true;
 		flash.SetActive(true);
         ringDelight.gameObject.SetActive(false);
         foto.gameObject.transform.localScale = (new Vector2(2f, 2f));
@@ -72,26 +72,26 @@ public class MicroscopePlayground : MonoBehaviour {
     }
 
 	/// <summary>
-	/// playVoic blocks the prompt while another voice line is still playing; once the photo is
+	/// playVoice blocks the prompt while another voice line is still playing; once the photo is
 	/// taken the flag stays set, so no prompt plays again.
 	/// </summary>
 	public void StartDelighting()
 	{
 		TutorialController.Instance.DestroyAllHelps();
-		if (!playVoic)
+		if (!playVoice)
 		{
-			playVoic = true;
-			if (!fotoTeked)
+			playVoice = true;
+			if (!fotoTaken)
 			{
 				DOVirtual.DelayedCall(AudioController.PlaySound("hp-8"), () =>
 				{
-					playVoic = false;
+					playVoice = false;
 				});
 			}
 		}
 		// Starts from the current fill, which StopAndClearDelighting resets to 0, so each attempt
 		// needs the full 10 seconds unbroken.
-		tmpTweeen = ringDelight.DOFillAmount(1, 10).SetEase(Ease.Linear).OnComplete(() =>
+		delightTween = ringDelight.DOFillAmount(1, 10).SetEase(Ease.Linear).OnComplete(() =>
 		{
 			TakeAPhoto();
 		});
@@ -103,7 +103,7 @@ public class MicroscopePlayground : MonoBehaviour {
 	public void StopAndClearDelighting()
 	{
 		ringDelight.fillAmount = 0;
-		tmpTweeen.Kill();
+		delightTween.Kill();
 	}
 
 	// Use this for initialization
@@ -128,10 +128,10 @@ public class MicroscopePlayground : MonoBehaviour {
 		TutorialController.Instance.Swipe (centerScreen, badMicrobe.transform);
 		AudioController.PlayMusic("Loop 6 song");
 		// Set before the intro lines so StartDelighting cannot start the prompt over them.
-		playVoic = true;
+		playVoice = true;
         DOVirtual.DelayedCall(AudioController.PlaySound(new string[] { "hp-7", "hp-59", "hp-60"}), () =>
         {
-            playVoic = false;
+            playVoice = false;
         }).SetEase(Ease.Linear);
 
         // Range is 0..4; the bad microbe gets the same choice shifted by one (1..5).

@@ -69,14 +69,14 @@ public class OfficePlaygroundController : MonoBehaviour
         mainAnimation.state.SetAnimation(0, "Idle", false);
         mainAnimation.state.AddAnimation(0, "SayCycle", true, 0);
         BufferManager.SetVar(BufferManager.Vars.NumberEndminiGame, -1);
-        float delay_1 = 0;
+        float delay = 0;
 
         // The opening lines play only on the first visit; afterwards the call starts at once.
         if (firstStart)
         {
-            delay_1 = AudioController.PlaySound(startingReplica, 0.6f);
+            delay = AudioController.PlaySound(startingReplica, 0.6f);
         }
-        DOVirtual.DelayedCall(delay_1, () =>
+        DOVirtual.DelayedCall(delay, () =>
         {
             mainAnimation.state.SetAnimation(0, "SayCyclePhone", false);
             AudioController.PlaySound("call");

@@ -3,7 +3,7 @@ using DG.Tweening;
 public partial class OpenMicroscopePlayground
 {
 	/// <summary>
-	/// True while a chain of Spatter passes runs. tmpTween holds the spot's tween once the
+	/// True while a chain of Spatter passes runs. spotTween holds the spot's tween once the
 	/// current pass's drop has landed, and is null while the drop is still flying.
 	/// </summary>
 	bool passes;
@@ -16,8 +16,8 @@ public partial class OpenMicroscopePlayground
 		if (!passes)
 		{
 			passes = true;
-			numberOfhits++;
-			tmpTween = null;
+			numberOfHits++;
+			spotTween = null;
 			Spatter();
 		}
 	}
@@ -28,11 +28,11 @@ public partial class OpenMicroscopePlayground
 	/// </summary>
 	void TargetLoss()
 	{
-		if (passes && tmpTween == null)
+		if (passes && spotTween == null)
 		{
 			pipette.Drib.DOKill();
 			pipette.Revert();
-			numberOfhits--;
+			numberOfHits--;
 			passes = false;
 		}
 	}
@@ -44,14 +44,14 @@ public partial class OpenMicroscopePlayground
 	void NextPass()
 	{
 		pipette.GetImageOBJ.fillAmount = countMixtureInPipette;
-		tmpTween = null;
-		if (numberOfhits >= 3)
+		spotTween = null;
+		if (numberOfHits >= 3)
 		{
 			Win();
 		}
 		else if (targetCapture)
 		{
-			numberOfhits++;
+			numberOfHits++;
 			Spatter();
 		}
 		else

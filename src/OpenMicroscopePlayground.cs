@@ -9,7 +9,7 @@ public partial class OpenMicroscopePlayground : MonoBehaviour
     public PipetteInOpenMicro pipette;
     public MicrobeInNewArea badMicrobe;
     int numberBadMicrobe = 3;
-    Tween tmpTween;
+    Tween spotTween;
     Tween tmpTweenPipette;
     bool targetCapture;
     public Color32 colorMixture;
@@ -19,7 +19,7 @@ public partial class OpenMicroscopePlayground : MonoBehaviour
     /// Used when the mode is neither "easy" nor "hard".
     /// </summary>
     float radiusDetected = 0.5f;
-    int numberOfhits = 0;
+    int numberOfHits = 0;
     int countHit;
     public EnumeratorsType.GameMod gameMode;
     
@@ -70,7 +70,7 @@ public partial class OpenMicroscopePlayground : MonoBehaviour
 		{colorMixture = (Color32)BufferManager.GetVar (BufferManager.Vars.MixtureColor);}
 
 		countHit = 0;
-		numberOfhits = 0;
+		numberOfHits = 0;
 		bedraggled = false;
 		countMixtureInPipette = 1;
 		targetCapture = false;
@@ -103,9 +103,9 @@ public partial class OpenMicroscopePlayground : MonoBehaviour
 
 			bedraggled = true;
 
-			tmpTween = badMicrobe.Spot.DOScale(new Vector3(2, 2, 2), 0.1f).OnComplete(() => 
+			spotTween = badMicrobe.Spot.DOScale(new Vector3(2, 2, 2), 0.1f).OnComplete(() => 
 			{
-				badMicrobe.GetPalsma.transform.DOScale(0.3f, 1.0f).OnComplete(() => 
+				badMicrobe.GetPlasma.transform.DOScale(0.3f, 1.0f).OnComplete(() => 
 				{
 					countMixtureInPipette -= 0.33f;
 					NextPass();
@@ -140,7 +140,7 @@ public partial class OpenMicroscopePlayground : MonoBehaviour
 	void Update()
 	{
 		// Aiming is tracked only while fewer than 3 hits have landed.
-		if (numberOfhits < 3)
+		if (numberOfHits < 3)
 		{
 			// targetCapture makes TargetCapture and TargetLoss fire once per boundary crossing,
 			// not every frame.

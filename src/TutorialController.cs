@@ -94,7 +94,7 @@ public class TutorialController : MonoBehaviour
 
     #region help creator func
 
-    GameObject CreatTutorialObject(GameObject prefab, Vector2 position, Vector3 angle = default(Vector3))
+    GameObject CreateTutorialObject(GameObject prefab, Vector2 position, Vector3 angle = default(Vector3))
     {
         GameObject helpObject = null;
 
@@ -136,7 +136,7 @@ public class TutorialController : MonoBehaviour
             // Each enum step adds 45 degrees; value 2 gives 90.
             float angle = 45 * (int)positionOnTheScreen;
 
-            Transform rotor = CreatTutorialObject(arrowPrefab, point, Vector3.forward * angle).transform;
+            Transform rotor = CreateTutorialObject(arrowPrefab, point, Vector3.forward * angle).transform;
 
             if (rotor != null)
             {
@@ -160,14 +160,14 @@ public class TutorialController : MonoBehaviour
     {
         if (!tutorialEnded.Contains((int)SceneLoader.Instance.GetTargetScene()))
         {
-            Transform finger = CreatTutorialObject(fingerPrefab, a).transform;
+            Transform finger = CreateTutorialObject(fingerPrefab, a).transform;
 
             Transform arrow;
 
             if (useArrow)
             {
                 // The arrow is placed 0.5 units above the start point.
-                arrow = CreatTutorialObject(this.arrow, a + new Vector2(0,0.5f)).transform;
+                arrow = CreateTutorialObject(this.arrow, a + new Vector2(0,0.5f)).transform;
 
                 arrow.localScale = Vector3.zero;
 
@@ -184,12 +184,12 @@ public class TutorialController : MonoBehaviour
     {
         if (!tutorialEnded.Contains((int)SceneLoader.Instance.GetTargetScene()))
         {
-            Transform tranc = CreatTutorialObject(fingerPrefab, a).transform;
-            if (tranc != null)
+            Transform finger = CreateTutorialObject(fingerPrefab, a).transform;
+            if (finger != null)
                 DOVirtual.DelayedCall(1.6f, () => 
                 {
-                    tranc.DOMove(b.position, 1.5f).OnComplete(() => { tranc.position = a; });
-                }, true).SetEase(Ease.Linear).SetLoops(-1).SetLink(tranc.gameObject);
+                    finger.DOMove(b.position, 1.5f).OnComplete(() => { finger.position = a; });
+                }, true).SetEase(Ease.Linear).SetLoops(-1).SetLink(finger.gameObject);
         }
     }
 
@@ -197,10 +197,10 @@ public class TutorialController : MonoBehaviour
     {
         if (!tutorialEnded.Contains((int)SceneLoader.Instance.GetTargetScene()))
         {
-            Transform tranc = CreatTutorialObject(fingerPrefab, a.position).transform;
-            if (tranc != null)
-                DOVirtual.DelayedCall(1.6f, () => { tranc.DOMove(b.position, 1.5f).
-                        OnComplete(() => { tranc.position = a.position; }); }, true).SetEase(Ease.Linear).SetLoops(-1).SetLink(tranc.gameObject);
+            Transform finger = CreateTutorialObject(fingerPrefab, a.position).transform;
+            if (finger != null)
+                DOVirtual.DelayedCall(1.6f, () => { finger.DOMove(b.position, 1.5f).
+                        OnComplete(() => { finger.position = a.position; }); }, true).SetEase(Ease.Linear).SetLoops(-1).SetLink(finger.gameObject);
         }
     }
 
@@ -210,7 +210,7 @@ public class TutorialController : MonoBehaviour
         {
             float pauseBetweenStep = 0.7f;
 
-            Transform finger = CreatTutorialObject(fingerPrefab, point).transform;
+            Transform finger = CreateTutorialObject(fingerPrefab, point).transform;
             if (finger != null)
             {
                 // Shrinks the finger by 0.2 and back once per second, forever.

@@ -54,18 +54,18 @@ public class InternalOrgan : MonoBehaviour
     public HoleOfOrgane Activate()
 	{
 		isSelection = true;
-		int tmpRandom;
+		int holeIndex;
 		// Hard mode picks either of the first two holes; otherwise always the first.
 		if (gameMode == "hard")
         {
-            tmpRandom = Random.Range(0, 2);
+            holeIndex = Random.Range(0, 2);
         }
         else
         {
-            tmpRandom = 0;
+            holeIndex = 0;
         }
 
-		hole[tmpRandom].gameObject.SetActive(true);
+		hole[holeIndex].gameObject.SetActive(true);
 		// Blinks the outline on for 0.25 s every 0.5 s until DeactivateMarker kills the tween.
 		tweenOutline = DOVirtual.DelayedCall(0.5f, () =>
 		{
@@ -75,8 +75,8 @@ public class InternalOrgan : MonoBehaviour
 				outline.Disable();
 			});
 		}).SetLoops(-1);
-		TutorialController.Instance.TapToPoint(hole[tmpRandom].transform.position);
-		return hole[tmpRandom].GetComponent<HoleOfOrgane>();
+		TutorialController.Instance.TapToPoint(hole[holeIndex].transform.position);
+		return hole[holeIndex].GetComponent<HoleOfOrgane>();
 	}
 
 	public void DeactivateMarker()

@@ -34,7 +34,7 @@ namespace FenveFen
         /// <summary>
         /// While false, only the rating dialogue is tried and the queue is skipped.
         /// </summary>
-        private static bool use_qeue = false;
+        private static bool use_queue = false;
 
 
         public static bool ShowOffers(Scenes _current_scene, Scenes _target_scene)
@@ -44,7 +44,7 @@ namespace FenveFen
 
             bool result = false;
             // result becomes true only if a dialogue was actually shown.
-            if (use_qeue)
+            if (use_queue)
                 result = ShowOfferFromQueue();
             else
             {
