@@ -153,7 +153,7 @@ public class EmptyBottle : MonoBehaviour
     void Mixing()
     {
         mixing = false;
-        degree.DOColor(new Color(0,0,0, 0), 0.3f).OnComplete( ()=> 
+        degree.DOColor(Color.clear, 0.3f).OnComplete( ()=> 
 	    {
             hand.DOScale(new Vector3(0.6f, 0.6f,0.6f), 0.3f).OnComplete( ()=> 
 	        {

@@ -151,7 +151,7 @@ public class MaskCamera : InputBase
 			if (clear_gl)
 			{
 				clear_gl = false;
-				GL.Clear (false, true, new Color (0, 0, 0, 0));
+				GL.Clear (false, true, Color.clear);
 			}
 
 			if (newHolePosition != null)

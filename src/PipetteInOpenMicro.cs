@@ -25,7 +25,7 @@ public class PipetteInOpenMicro : MonoBehaviour
     {
         // The drop stays hidden at zero scale, parked at its pipette offset, until the next
         // Spatter.
-        drib.transform.localScale = new Vector2(0, 0);
+        drib.transform.localScale = Vector2.zero;
         drib.transform.localPosition = new Vector2(0.9f, 0.8f);
     }
 

@@ -43,7 +43,7 @@ public partial class QuitMenu : MonoBehaviour
 		BackObject.SetActive(false);
 		PanelRaycaster.enabled = false;
 
-		BackPanel.color = new Color(0, 0, 0, 0);
+		BackPanel.color = Color.clear;
 
 		QuitMenuPanel.localPosition = MenuShift;
 

@@ -36,7 +36,7 @@ public partial class Timer : MonoBehaviour {
     public void Init()
     {
         // A zero duration makes the colour change take effect without animating.
-        timerRing.DOColor(new Color32(0, 255, 0, 255), 0).SetEase(Ease.Linear);
+        timerRing.DOColor(Color.green, 0).SetEase(Ease.Linear);
         timerRing.fillAmount = 1;
         // Resets the ring to full green and the arrow to its start angle.
         arrow.rotation = Quaternion.Euler(0,0,359.1663f);
