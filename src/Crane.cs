@@ -31,7 +31,7 @@ public class Crane : MonoBehaviour
     {
           // zeroPosition is the offset from the organ to where the crane should stand, and z is
           // set to -9.71 after arriving.
-          transform.DOMove((Vector3)posOrgan + (Vector3)zeroPosition,0.1f).OnComplete(() =>
+          transform.DOMove(posOrgan + zeroPosition,0.1f).OnComplete(() =>
                     {
                         transform.position = new Vector3(transform.position.x, transform.position.y, -9.71f); 
                         PlayAnimation(1);

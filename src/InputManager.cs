@@ -194,7 +194,7 @@ public class InputManager : MonoBehaviour
      
 
 			CheckTouch (touch.phase, touch.position);
-			touchPosition = (Vector2)Camera.main.ScreenToWorldPoint(touch.position);
+			touchPosition = Camera.main.ScreenToWorldPoint(touch.position);
 
 			// On Began the previous position is reset to the current one, so the first delta is
 			// zero and does not jump from the last touch.

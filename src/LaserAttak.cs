@@ -145,7 +145,6 @@ public class LaserAttak : MonoBehaviour
 
     public void Generation()
     {
-        GameObject tmpMicrobe = null;
         // The loop repeats without end until Kill is called. It skips spawning while the game is
         // paused through timeScale 0.
         generation = DOVirtual.DelayedCall(intervalGen, delegate
@@ -153,8 +152,8 @@ public class LaserAttak : MonoBehaviour
             if (Time.timeScale != 0)
             {
                 int i = Random.Range(0, setGenerationPoints.Length);
-                tmpMicrobe =
-                    Instantiate(prefabOrgan, setGenerationPoints[i].position, Quaternion.identity) as GameObject;
+                GameObject tmpMicrobe =
+                    Instantiate(prefabOrgan, setGenerationPoints[i].position, Quaternion.identity);
                 tmpMicrobe.GetComponent<MicrobeFromBigMicroscope>().Activate(selectOrgan.GetPivot, speed, setGenerationPoints[i].position);
             }
         }).SetLoops(-1);

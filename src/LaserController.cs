@@ -14,14 +14,11 @@ public class LaserController : MonoBehaviour
         Vector3 direction = (shotPoint - transform.position).normalized;
         float dirAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 
-        Quaternion quaternion = new Quaternion();
-        quaternion.eulerAngles = new Vector3(0, 0, dirAngle - 90f);
-
-        transform.rotation = quaternion;
+        transform.rotation = Quaternion.Euler(0, 0, dirAngle - 90f);
 
         pointLight.SetActive(true);
 
-        GameObject line = Instantiate(laserLight, transform.position, Quaternion.identity) as GameObject;
+        GameObject line = Instantiate(laserLight, transform.position, Quaternion.identity);
         line.transform.parent = transform;
         // The line is turned -90 degrees about z so its length lies along the shot direction. A
         // duration of 0 applies this at once.

@@ -37,6 +37,6 @@ public class MainMicrobe : MonoBehaviour
     }
     public void MoveTo(float yPosition)
     {
-        transform.DOMoveY(yPosition, 0.5f).OnComplete(() => { });
+        transform.DOMoveY(yPosition, 0.5f);
     }
 }

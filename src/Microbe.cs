@@ -52,7 +52,7 @@ public class Microbe : MonoBehaviour
 
         // Fixed 1.5 trigger distance, while the exit test uses radiusDetected; a radius below 1.5
         // could start and stop the highlight on the same frame.
-        if (isEvilMicrobe && !delight && Vector2.Distance(MicroscopePlayground.Instance.PointCenter, gameObject.transform.position) < 1.5f && !delight)
+        if (isEvilMicrobe && !delight && Vector2.Distance(MicroscopePlayground.Instance.PointCenter, gameObject.transform.position) < 1.5f)
         {
             delight = true;
             MicroscopePlayground.Instance.StartDelighting();
@@ -72,7 +72,6 @@ public class Microbe : MonoBehaviour
 
     void ClampVelocity()
     {
-		float speed = Vector3.Magnitude(_rigidbody.velocity);
         // Caps speed at 1.2 each frame, so the ±5 impulses only change direction rather than
         // building up speed.
         _rigidbody.velocity = Vector2.ClampMagnitude(_rigidbody.velocity, 1.2f);

@@ -58,7 +58,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
                 pointFoto.DOPunchScale(Vector3.one * 80, 0.3f, vibrato: 3, elasticity: 1);
 
                 pointFoto.DOScale(Vector2.one * 60f, 0.3f).SetDelay(0.5f);
-                pointFoto.DOMove(pointInfoCarte.position, 0.3f).SetDelay(0.5f).OnComplete(() => {});
+                pointFoto.DOMove(pointInfoCarte.position, 0.3f).SetDelay(0.5f);
             });
         });
     }
@@ -74,7 +74,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
             if (Time.timeScale != 0)
             {
                 int randPoint = UnityEngine.Random.Range(0, lines.Count);
-                GameObject tmp = Instantiate(prefabMicroe, lines[randPoint].position, Quaternion.identity) as GameObject;
+                GameObject tmp = Instantiate(prefabMicroe, lines[randPoint].position, Quaternion.identity);
                 // rand is 1..9. Values 6..9 give the selected microbe. Values 1..5 give that skin,
                 // which can also match the selection.
                 int rand = UnityEngine.Random.Range(1, 10);
@@ -117,7 +117,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
             GameObject tmp;
             for (int i = 0; i < 2; i++)
             {
-                tmp = Instantiate(prefabMicroe, lines[i * 3].position, Quaternion.identity) as GameObject;
+                tmp = Instantiate(prefabMicroe, lines[i * 3].position, Quaternion.identity);
                 tmp.GetComponent<MicrobeForMiniGame4>().Activate(speed, mainMicrobe.gameObject.transform, 1 + i);
             }
 
@@ -137,7 +137,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
                     TutorialActivate();
                 }
             };
-            generation = DOVirtual.DelayedCall(speed, t).SetLoops(1).OnComplete(() => { });
+            generation = DOVirtual.DelayedCall(speed, t).SetLoops(1);
         }
     }
     int selectNumMicrobe;

@@ -68,7 +68,6 @@ public class MicrobeInNewArea : MonoBehaviour
 	}
 
 	private void ClampVelocity(){
-		float speed = Vector3.Magnitude(_rigidbody.velocity);
 			// The velocity cap is fixed at 1.2 units per second.
 			_rigidbody.velocity = Vector2.ClampMagnitude(_rigidbody.velocity,1.2f);
 	}

@@ -40,7 +40,7 @@ public class MicroscopeMicrobiologist : MonoBehaviour
             if (Time.timeScale != 0)
             {
                 Transform point = generationPoints[UnityEngine.Random.Range(0, generationPoints.Length)];
-                GameObject tmp = Instantiate(prefabBacteria, point.position, Quaternion.identity) as GameObject;
+                GameObject tmp = Instantiate(prefabBacteria, point.position, Quaternion.identity);
                 tmp.GetComponent<PhisicsBacteria>().Activate(mainMicrobe.transform.position, speed, point.position, mainMicrobe.transform);
             }
         }).SetLoops(-1);

@@ -102,7 +102,7 @@ public class TutorialController : MonoBehaviour
         // because they read .transform on the result.
         if (!tutorialEnded.Contains((int)SceneLoader.Instance.GetTargetScene()))
         {
-            helpObject = Instantiate(prefab, position, Quaternion.identity) as GameObject;
+            helpObject = Instantiate(prefab, position, Quaternion.identity);
             helpObjects.Add(helpObject);
         }
 
@@ -176,7 +176,7 @@ public class TutorialController : MonoBehaviour
 
 
             if (finger != null)
-                finger.DOMove(b, 2).SetLoops(-1).OnStepComplete(() => { });
+                finger.DOMove(b, 2).SetLoops(-1);
         }
     }
 
