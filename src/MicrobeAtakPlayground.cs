@@ -66,7 +66,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
     /// <summary>
     /// Spawns one microbe on a random lane every 1.5 s. A countLoops of -1 repeats forever.
     /// </summary>
-    public void Generic(int countLoops, bool randomLines = true, int numberLine = 0)
+    public void Generation(int countLoops, bool randomMicrobes = true, int numberMicrobe = 0)
     {
         TweenCallback t = () =>
         {
@@ -79,7 +79,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
                 // which can also match the selection.
                 int rand = UnityEngine.Random.Range(1, 10);
                 int number;
-                if (randomLines == true)
+                if (randomMicrobes == true)
                 {
                     if (rand >= 6)
                     {
@@ -92,7 +92,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
                 }
                 else
                 {
-                    number = numberLine;
+                    number = numberMicrobe;
                 }
                 tmp.GetComponent<MicrobeForMiniGame4>().Activate(speed, mainMicrobe.gameObject.transform, number);
             }
@@ -110,7 +110,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
         if (indicator.fillAmount > 0)
         {
             generation.Kill();
-            Generic(-1, true);
+            Generation(-1, true);
         }
         else
         {
@@ -130,7 +130,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
                 {
                     TutorialController.Instance.DestroyAllHelps();
                     generation.Kill();
-                    Generic(-1, true);
+                    Generation(-1, true);
                 }
                 else
                 {
@@ -160,7 +160,7 @@ public partial class MicrobeAtakPlayground : MonoBehaviour
         else {
 
 
-            Generic(-1);
+            Generation(-1);
 
         // The selection is set to skin 1 on both paths, so ChangeMicrobe never cycles from an
         // unset value.
