@@ -11,11 +11,8 @@ public class ButtonOfPanel : MonoBehaviour {
 
     private void Start()
     {
-        // Without a stored mode gameMode stays null and every button stays visible.
-        if (BufferManager.GetVar(BufferManager.Vars.GameMode) != null)
-        {
-            gameMode = ((EnumeratorsType.GameMod)(int)BufferManager.GetVar(BufferManager.Vars.GameMode)).ToString(); 
-        }
+        // Without a stored mode gameMode is null and every button stays visible.
+        gameMode = OperatingRoomPlayground.Instance.GameMod;
         if (numVariant == 2 && gameMode == "easy")
         {
             gameObject.SetActive(false);
